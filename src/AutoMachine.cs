@@ -1,5 +1,4 @@
 using UnityEngine;
-using QFramework;
 using System.Collections.Generic;
 
 public class AutoMachine : BaseMachine

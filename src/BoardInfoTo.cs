@@ -82,7 +82,7 @@ public class BoardInfoTo : BaseBoardInfoTo {
 			// A finished item offers no paid finish, so no confirm dialog opens.
 			if(itemTo.getState() != Cons.ProduceState.Finished) {
 				MainContainer.instance.OpenDialog ("DialogComfirm");
-				DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2, Accelerate, "Finish the digestion right now?", cost);
+				DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2, Accelerate, "Finish the production right now?", cost);
 				Guide.instance.SendGuideNotification(Cons.GuideType.ClickFastFinishTurn);
 			}
 

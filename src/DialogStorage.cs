@@ -98,7 +98,8 @@ public class DialogStorage : BaseDialog {
 	private void OnUpgradeClick(GameObject go){
 		int cost = Global.GetWarehouseUpgradeCost(Global.WareHouseLevel);
 		MainContainer.instance.OpenDialog("DialogComfirm");
-		DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY1, Upgrade, "Increase your warehouse storage?", cost);
+		DialogComfirm.COMFIRM_TYPE type = Global.WareHouseLevel <= 5 ? DialogComfirm.COMFIRM_TYPE.PAYMONEY1 : DialogComfirm.COMFIRM_TYPE.PAYMONEY2;
+		DialogComfirm.instance.OpenDialog(type, Upgrade, "Increase your warehouse storage?", cost);
 	}
 
 	/// <summary>
@@ -130,6 +131,7 @@ public class DialogStorage : BaseDialog {
 		
 		int capacity = Global.GetWarehouseCapacity(Global.WareHouseLevel);
 		labelCapacity.text = Info.tempItemTotalNum + "/" + capacity;
+		MainCapacity.instance.Sync();
 		UnityInterface.logEvent("Game", "Ware", "Ware_level_" + Global.WareHouseLevel);
 	}
 

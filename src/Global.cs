@@ -470,8 +470,8 @@ public class Global : MonoBehaviour
 		long notification_now = NTF_PRODUCTION_CD;
 		for(int i = 0; i < ls.Count; i++)
 		{
-			// Each production item waits at least 5 minutes.
-			long notification_temp = ls[i].getLeftTime() > notification_now ? ls[i].getLeftTime() : notification_now;
+			// Each production item waits at least 5 minutes; its left time is in seconds.
+			long notification_temp = ls[i].getLeftTime() * 1000L > notification_now ? ls[i].getLeftTime() * 1000L : notification_now;
 			UnityInterface.SetNotification(notificationCount++, "Farming Master", Info.getItemBasicInfoById(ls[i].getID()).name + " are ready to be collected.", notification_temp);
 		}
 		

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Messages;
 
 /// <summary>
 /// Drives the tutorial: each step number is saved as the current step, shows its guide panel, and

@@ -49,6 +49,7 @@ public class Load : MonoBehaviour {
 	};
 
 	void Awake() {
+		Global.init();
 		Global.curScene = Cons.SceneType.LOAD;
 		spTractor = transform.Find("Tractor").GetComponent<UISprite>();
 		spProgress = transform.Find("Progress").GetComponent<UISprite>();

@@ -16,7 +16,7 @@ public class MissionRanch : MonoBehaviour {
 
 	private RanchItemRight itemRight;
 
-	private int productNum;
+	private int productNum = -1;
 
 	private bool isShowing = false;
 	private Cons.RanchType curType;

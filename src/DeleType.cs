@@ -1,0 +1,4 @@
+public class DeleType
+{
+	public delegate void VoidDele();
+}
