@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does the Unity player's part. It loads sceneLoad, runs frames and reads commands from
-/// standard input, one a line: wait SECONDS, click PATH, tap NAME, key escape, tree [PATH], prefs, quit.
+/// standard input, one a line: wait SECONDS, click PATH, tap NAME, drag PATH DX DY, hold PATH [DX DY], release PATH, key escape, tree [PATH], prefs, quit.
 /// </summary>
 public static class Program
 {
@@ -74,6 +74,24 @@ public static class Player
 		case "tap":
 			Tap (arg);
 			return "";
+		case "drag":
+			string[] d = arg.Split (' ');
+			int n = d.Length;
+			Drag (string.Join (" ", d, 0, n - 2), float.Parse (d [n - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse (d [n - 1], System.Globalization.CultureInfo.InvariantCulture));
+			return "";
+		case "hold":
+			string[] h = arg.Split (' ');
+			float hx = 0, hy = 0;
+			System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+			if (h.Length > 2 && float.TryParse (h [h.Length - 2], System.Globalization.NumberStyles.Float, inv, out hx)
+				&& float.TryParse (h [h.Length - 1], System.Globalization.NumberStyles.Float, inv, out hy)) {
+				arg = string.Join (" ", h, 0, h.Length - 2);
+			}
+			Hold (arg, hx, hy);
+			return "";
+		case "release":
+			Release (arg);
+			return "";
 		case "key":
 			EngineHost.PressKey (KeyCode.Escape);
 			EngineHost.Frame ();
@@ -115,6 +133,50 @@ public static class Player
 		go.SendMessage ("OnPress", true);
 		go.SendMessage ("OnPress", false);
 		go.SendMessage ("OnClick");
+		EngineHost.Frame ();
+	}
+
+	/// <summary>
+	/// An NGUI drag of the object: press, the pointer moved by (dx, dy) in one drag step, release;
+	/// a frame after each.
+	/// </summary>
+	public static void Drag (string path, float dx, float dy)
+	{
+		GameObject go = Find (path);
+		if (go == null) {
+			throw new ArgumentException ("no object " + path);
+		}
+		go.SendMessage ("OnPress", true);
+		EngineHost.Frame ();
+		EngineHost.mousePosition += new Vector3 (dx, dy, 0);
+		go.SendMessage ("OnDrag", new Vector2 (dx, dy));
+		EngineHost.Frame ();
+		go.SendMessage ("OnPress", false);
+		EngineHost.Frame ();
+	}
+
+	/// <summary>
+	/// A finger put down on the object and, if (dx, dy) is not zero, moved by it in one drag step; it
+	/// stays down (a held throttle or steering button) until Release. A frame after each.
+	/// </summary>
+	public static void Hold (string path, float dx, float dy)
+	{
+		GameObject go = Find (path);
+		if (go == null) {
+			throw new ArgumentException ("no object " + path);
+		}
+		go.SendMessage ("OnPress", true);
+		EngineHost.Frame ();
+		if (dx != 0 || dy != 0) {
+			EngineHost.mousePosition += new Vector3 (dx, dy, 0);
+			go.SendMessage ("OnDrag", new Vector2 (dx, dy));
+			EngineHost.Frame ();
+		}
+	}
+
+	public static void Release (string path)
+	{
+		Find (path).SendMessage ("OnPress", false);
 		EngineHost.Frame ();
 	}
 

@@ -43,7 +43,10 @@ public static class Scenes
 		sound.trSplitCube2 = At ("SplitCube2", 100, 100);
 		sound.trLake = T ("Lake");
 		Add<MainCamera> ("Main Camera").cullArray = new float[32];
-		Add<Guide> ("Guide");
+		Guide guide = Add<Guide> ("Guide");
+		// The guide's farm arrows stand at the south edge of the first field.
+		guide.trFarmArrowCube1 = At ("Guide/FarmArrowCube1", 0, 10);
+		guide.trFarmArrowCube2 = At ("Guide/FarmArrowCube2", 0, 10);
 		Add<Machines> ("Machines");
 		Add<Tools> ("Tools");
 		for (int i = 1; i <= 6; i++) {
@@ -58,9 +61,16 @@ public static class Scenes
 			farm.localScale = new Vector3 (16, 1, 16);
 			farm.gameObject.AddComponent<FarmZx> ();
 		}
-		// The road network: waypoints Cube1..Cube64 on an 8x8 grid around the fields.
+		// The road network: waypoints Cube1..Cube64 (x, z) on the roads between the fields, laid out for
+		// CubePos1's edges; each field's drop-off waypoint (CubePos1.dicEnd) is the middle of one of its sides.
+		int[] road = { 72, -4, 48, -28, 36, -28, 12, -28, 12, -16, 24, -16, 36, -16, 48, -16, 60, -4, 60, 8, 48, 8,
+			48, -4, 36, -4, 12, 8, 24, 8, 36, 8, 84, 80, 84, 116, 108, 92, 72, 104, 24, -4, 12, -4,
+			0, 8, 36, 56, 24, 56, 60, 104, 12, 44, 48, 104, 24, 104, 12, 92, 60, 56, 36, 32, 36, 20,
+			60, 92, -12, 44, -12, 32, -12, 20, 96, 80, 0, -4, -12, 8, 12, 80, 72, 80, 48, 80, 36, 104,
+			72, 32, 84, 56, 108, 68, 108, 32, 108, 8, 12, 68, 0, 80, 96, 8, 96, 32, 84, 32, 96, 56,
+			0, 32, 72, 56, 24, 80, 36, 44, 0, 56, 84, 20, 60, 20, 48, 32, 24, 32 };
 		for (int i = 1; i <= 64; i++) {
-			At ("CubePos1/Cube" + i, -12 + 16 * ((i - 1) % 8), 8 + 16 * ((i - 1) / 8));
+			At ("CubePos1/Cube" + i, road [2 * i - 2], road [2 * i - 1]);
 		}
 		Add<CubePos1> ("CubePos1");
 

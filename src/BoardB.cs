@@ -4,13 +4,14 @@ using System.Collections.Generic;
 /// <summary>
 /// The train station's order (building 115): owns Global.curBoardBMissionID, the crate states
 /// (1 = filled) and the crate order, saved by PrefHandle.WriteMission. The id stays -1 until the
-/// station's level is reached.
+/// station's level is reached. BoardC does the same for the harbor.
 /// </summary>
 public class BoardB : MonoBehaviour
 {
 	public static BoardB instance;
 	
 	private MissionBig missionBig;
+	protected int buildingId = 115;
 	
 	void Awake()
 	{
@@ -19,7 +20,7 @@ public class BoardB : MonoBehaviour
 	
 	void Start()
 	{
-		if (Global.curBoardBMissionID < 0)
+		if (getId() < 0)
 		{
 			TryUnlock();
 		}
@@ -27,12 +28,11 @@ public class BoardB : MonoBehaviour
 	
 	public void TryUnlock()
 	{
-		if (Global.curLevel < Info.getBuildingInfoById(115).unlockLevel)
+		if (Global.curLevel < Info.getBuildingInfoById(buildingId).unlockLevel)
 		{
 			return;
 		}
-		List<BigOrderInfo> lsOrder = Info.getTrainOrderListByLevel(Global.curLevel);
-		setOrder(lsOrder[0].id);
+		setOrder(getOrders()[0].id);
 	}
 	
 	public void setMissionBig(MissionBig mb)
@@ -45,23 +45,36 @@ public class BoardB : MonoBehaviour
 	/// </summary>
 	public void Refresh()
 	{
-		List<BigOrderInfo> lsOrder = Info.getTrainOrderListByLevel(Global.curLevel);
+		List<BigOrderInfo> lsOrder = getOrders();
 		int index = Mh.getRandom(0, lsOrder.Count);
-		if (lsOrder.Count > 1 && lsOrder[index].id == Global.curBoardBMissionID)
+		if (lsOrder.Count > 1 && lsOrder[index].id == getId())
 		{
 			index = (index + 1) % lsOrder.Count;
 		}
 		setOrder(lsOrder[index].id);
 	}
 	
+	protected virtual List<BigOrderInfo> getOrders()
+	{
+		return Info.getTrainOrderListByLevel(Global.curLevel);
+	}
+	
+	protected virtual int getId()
+	{
+		return Global.curBoardBMissionID;
+	}
+	
+	protected virtual void setOrder(int id)
+	{
+		Global.curBoardBMissionID = id;
+		clearCrates(Global.curBoardBMissionStatus, Global.curBoardBMissionIndex);
+	}
+	
 	/// <summary>
 	/// All crates empty, in a shuffled order.
 	/// </summary>
-	private void setOrder(int id)
+	protected void clearCrates(int[] status, int[] index)
 	{
-		Global.curBoardBMissionID = id;
-		int[] status = Global.curBoardBMissionStatus;
-		int[] index = Global.curBoardBMissionIndex;
 		for (int i = 0; i < status.Length; i ++)
 		{
 			status[i] = 0;

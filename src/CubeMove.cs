@@ -40,9 +40,7 @@ public class CubeMove : MonoBehaviour {
         // listPath.Count.
         List<Transform> listPath = CubePos1.getMinDisPath(trCube1, trCube2);
         List<Transform> list = new List<Transform>();
-        // This tests listCube, the marker list, not listPath, so which branch runs depends on how
-        // many markers exist rather than on the route length.
-        if (listCube.Count == 1)
+        if (listPath.Count == 1)
         {
             addCubeNext(trMachine, listPath[0], null, list);
         }

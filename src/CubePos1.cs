@@ -345,6 +345,10 @@ public class CubePos1 : MonoBehaviour {
             }
             trStart = minTr;
         }
+        if (trStart == tr)
+        {
+            return getPath(null, trStart);
+        }
 
         // Dijkstra by scanning every settled/unsettled pair each round, O(n^3). dic and dicList
         // run parallel to listSet, giving the distance and path at the same index.

@@ -123,6 +123,7 @@ public class DailyBonus : BaseDialog {
 			if (Global.SignSeven == 0) {
 				Global.SignPig = 1;
 				Global.SignSeven = 1;
+				PrefHandle.save();
 			} else {
 				Global.AddMoney2(8);
 			}

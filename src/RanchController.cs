@@ -27,7 +27,7 @@ public class RanchController {
 
 	public RanchStatus GetStatus() {
 		if(status == RanchStatus.Eating && TimeService.nowSec >= eatStartTime + getEatTime()) {
-			status = RanchStatus.Full;
+			setFull();
 		} else if(status == RanchStatus.Collecting && (model == null || !model.isProductPlay)) {
 			status = RanchStatus.Hungry;
 		}
@@ -76,8 +76,12 @@ public class RanchController {
 		return eatStartTime + getEatTime() - TimeService.nowSec;
 	}
 
+	/// <summary>
+	/// Tells the guide, which waits for a full cow at steps 112/113.
+	/// </summary>
 	public void setFull() {
 		status = RanchStatus.Full;
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_COW_FULL);
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The freight train at the station: on delivery the camera follows it out and back again (camera
-/// mode Train). The skip button leaves the mode itself; escape ends the run here.
+/// mode Train). The skip button leaves the mode itself; escape ends the run here. Ship runs the same.
 /// </summary>
 public class Train : MonoBehaviour
 {
@@ -11,6 +11,9 @@ public class Train : MonoBehaviour
 	// Seconds each way, and how far the train goes along its track (local x).
 	private const float RUN_TIME = 5f;
 	private const float RUN_LENGTH = 300f;
+	
+	protected Cons.CameraMode mode = Cons.CameraMode.Train;
+	protected string runSound = SoundManager.Freight_train_run;
 	
 	private Transform trCubeCamera;
 	private Transform trBody;
@@ -23,6 +26,11 @@ public class Train : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		init();
+	}
+	
+	protected void init()
+	{
 		trCubeCamera = transform.Find("CubeCamera");
 		trBody = transform.Find("Body");
 		startPos = trBody.localPosition;
@@ -38,12 +46,12 @@ public class Train : MonoBehaviour
 		{
 			return;
 		}
-		if (!Global.curCameraMode.Contains(Cons.CameraMode.Train))
+		if (!Global.curCameraMode.Contains(mode))
 		{
 			stopRun();
 			return;
 		}
-		if (Global.curCameraMode.Peek() != Cons.CameraMode.Train)
+		if (Global.curCameraMode.Peek() != mode)
 		{
 			return;
 		}
@@ -60,14 +68,14 @@ public class Train : MonoBehaviour
 	public void Deliver()
 	{
 		runTime = 0;
-		Global.enterHideMode(Cons.CameraMode.Train);
-		trSound = SoundManager.instance.PlaySound(SoundManager.Freight_train_run, true);
+		Global.enterHideMode(mode);
+		trSound = SoundManager.instance.PlaySound(runSound, true);
 	}
 	
 	public void ForceDeliverFinish()
 	{
 		stopRun();
-		if (Global.curCameraMode.Peek() == Cons.CameraMode.Train)
+		if (Global.curCameraMode.Peek() == mode)
 		{
 			Global.exitHideMode();
 		}

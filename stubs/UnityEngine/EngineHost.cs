@@ -118,7 +118,6 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		/// <summary>Drops every object and pending work; Time to 0; PlayerPrefs re-read from the folder (null: the default).</summary>
 		/// <summary>Frames run faster than the wall clock; the lead they gained is kept in the save folder, so a game clock
 		/// of wall time plus realtimeSinceStartup goes on where the last run left it.</summary>
 		internal static float lead;
@@ -128,13 +127,18 @@ namespace UnityEngine
 
 		static string ClockFile { get { return Path.Combine(dataFolder, "clock.txt"); } }
 
+		/// <summary>The clock never goes back: a later time already in the file (moved on by hand) stays.</summary>
 		internal static void SaveClock()
 		{
-			if (folder == null) return;
-			Directory.CreateDirectory(dataFolder);
-			File.WriteAllText(ClockFile, (wallAtReset + lead + time).ToString(System.Globalization.CultureInfo.InvariantCulture));
+			if (folder == null || !Directory.Exists(folder)) return;
+			double now = wallAtReset + lead + time;
+			if (!File.Exists(ClockFile) || ReadClock() < now)
+				File.WriteAllText(ClockFile, now.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
+		static double ReadClock() { return double.Parse(File.ReadAllText(ClockFile), System.Globalization.CultureInfo.InvariantCulture); }
+
+		/// <summary>Drops every object and pending work; Time to 0; PlayerPrefs re-read from the folder (null: the default).</summary>
 		public static void Reset(string dataFolder)
 		{
 			SaveClock();
@@ -160,7 +164,7 @@ namespace UnityEngine
 			folder = dataFolder;
 			PlayerPrefs.Load();
 			wallAtReset = Wall();
-			lead = File.Exists(ClockFile) ? (float)Math.Max(0, double.Parse(File.ReadAllText(ClockFile), System.Globalization.CultureInfo.InvariantCulture) - wallAtReset) : 0;
+			lead = File.Exists(ClockFile) ? (float)Math.Max(0, ReadClock() - wallAtReset) : 0;
 		}
 
 		static void Mark(GameObject g)
