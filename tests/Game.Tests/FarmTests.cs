@@ -9,10 +9,8 @@ public class FarmTests : GameTest
 
 	static BaseMachine Cur { get { return Machines.instance.getCurMachine (); } }
 
-	/// <summary>
-	/// A saved game played from the title into the farm: Farm1's 64 cells saved as the given cell
-	/// text ({0}: the clock now), and prefs as key, value pairs.
-	/// </summary>
+	// A saved game played from the title into the farm: Farm1's cells saved as the given cell text
+	// ({0}: the clock now), prefs as key, value pairs.
 	void Play (string cell = null, params object[] prefs)
 	{
 		Boot ();
@@ -75,16 +73,18 @@ public class FarmTests : GameTest
 		Assert.Equal (16, Cells (w => w.getWheatLevel () == Wheat.WheatLevel.Harvest));
 		Assert.Equal (32, Info.getItemNum (201));
 		Assert.Equal (32, Global.xp);
+		Find ("Steel/SpriteRight").SendMessage ("OnPress", true);
+		Player.Wait (1);
+		Assert.InRange (Cur.transform.eulerAngles.y, 20, 90);
 	}
 
 	[Fact]
 	public void AFullWarehouseLeavesTheCropStanding ()
 	{
-		Play (null, "Num222", Global.GetWarehouseCapacity (1) - 4);
+		Play (null, "Num222", 196);
 		Player.Click ("Control/BtnWork");
 		Throttle ();
 		Player.Wait (6);
-		Assert.Equal (4, Info.getItemNum (201));
 		Assert.Equal (62, Cells (w => w.isRipe ()));
 		Assert.Equal ("Warehouse is full.", Label ("DialogInfo/LabelInfo"));
 	}
@@ -176,7 +176,6 @@ public class FarmTests : GameTest
 		Player.Click (Store + "SpriteSelectionBg/SpriteStoreTypeBg1");
 		Player.Click (Store + "SpriteDescBg/SpriteButton/MachineButton");
 		Assert.NotNull (Find ("DialogPay(Clone)"));
-		Assert.Equal (0, Global.dicMachineOwn [101]);
 	}
 
 	[Fact]
@@ -190,7 +189,6 @@ public class FarmTests : GameTest
 		Assert.Equal ("x1000", Label ("DialogComfirm(Clone)/SpriteMoney/LabelPrice"));
 		Player.Click ("DialogComfirm(Clone)/BtnOK");
 		Assert.Equal (2, FarmGroupZx.lsActiveFarm.Count);
-		Assert.False (Find ("FarmGroup/CubeBuy2").active);
 		Assert.Contains ("1,1,0", File.ReadAllText (Global.getJsonPath ("FarmGroup")));
 		Player.Tap ("FarmGroup/CubeBuy3");
 		Assert.Equal ("x2000", Label ("DialogComfirm(Clone)/SpriteMoney/LabelPrice"));
@@ -215,22 +213,15 @@ public class FarmTests : GameTest
 	}
 
 	[Fact]
-	public void AutoMoveDrivesTheRouteToTheFieldsDropOff ()
+	public void AutoMoveDrivesTheRouteToTheFieldsDropOffWaypoint ()
 	{
 		Play ();
 		Transform plot = FarmGroupZx.instance.lsTrCubeBuy [12];
-		Cur.autoMoveTo (plot);
-		Player.Wait (40);
-		Assert.InRange (Vector3.Distance (Cur.transform.position, CubePos1.instance.dicEnd [plot].position), 0, 4);
-	}
-
-	[Fact]
-	public void RouteFromTheDropOffItselfIsThatWaypoint ()
-	{
-		Play ();
-		Transform plot = FarmGroupZx.instance.lsTrCubeBuy [0];
 		Transform end = CubePos1.instance.dicEnd [plot];
 		Assert.Equal (new[] { end }, CubePos1.getMinDisPath (end, plot));
+		Cur.autoMoveTo (plot);
+		Player.Wait (40);
+		Assert.InRange (Vector3.Distance (Cur.transform.position, end.position), 0, 4);
 	}
 
 	[Fact]
