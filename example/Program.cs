@@ -75,19 +75,19 @@ public static class Player
 			Tap (arg);
 			return "";
 		case "drag":
-			string[] d = arg.Split (' ');
-			int n = d.Length;
-			Drag (string.Join (" ", d, 0, n - 2), float.Parse (d [n - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse (d [n - 1], System.Globalization.CultureInfo.InvariantCulture));
-			return "";
 		case "hold":
+			// PATH [DX DY]: the path may hold spaces, the two numbers end it.
 			string[] h = arg.Split (' ');
-			float hx = 0, hy = 0;
+			float dx = 0, dy = 0;
 			System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
-			if (h.Length > 2 && float.TryParse (h [h.Length - 2], System.Globalization.NumberStyles.Float, inv, out hx)
-				&& float.TryParse (h [h.Length - 1], System.Globalization.NumberStyles.Float, inv, out hy)) {
+			if (h.Length > 2 && float.TryParse (h [h.Length - 2], System.Globalization.NumberStyles.Float, inv, out dx)
+				&& float.TryParse (h [h.Length - 1], System.Globalization.NumberStyles.Float, inv, out dy)) {
 				arg = string.Join (" ", h, 0, h.Length - 2);
 			}
-			Hold (arg, hx, hy);
+			Hold (arg, dx, dy);
+			if (parts [0] == "drag") {
+				Release (arg);
+			}
 			return "";
 		case "release":
 			Release (arg);
@@ -142,17 +142,8 @@ public static class Player
 	/// </summary>
 	public static void Drag (string path, float dx, float dy)
 	{
-		GameObject go = Find (path);
-		if (go == null) {
-			throw new ArgumentException ("no object " + path);
-		}
-		go.SendMessage ("OnPress", true);
-		EngineHost.Frame ();
-		EngineHost.mousePosition += new Vector3 (dx, dy, 0);
-		go.SendMessage ("OnDrag", new Vector2 (dx, dy));
-		EngineHost.Frame ();
-		go.SendMessage ("OnPress", false);
-		EngineHost.Frame ();
+		Hold (path, dx, dy);
+		Release (path);
 	}
 
 	/// <summary>

@@ -85,7 +85,6 @@ public static class PrefHandle
 		if(!PlayerPrefs.HasKey(PREF_START_TIME))
 		{
 			PlayerPrefs.SetString(PREF_START_TIME, TimeService.nowSec.ToString());
-			PlayerPrefs.Save();
 		}
 		Global.StartGameTime = long.Parse(PlayerPrefs.GetString(PREF_START_TIME, "0"));
 
@@ -112,57 +111,58 @@ public static class PrefHandle
 
 	public static void save()
 	{
-		setMoney1();
-		setMoney2();
-		setXp();
-		setWarehouse();
-		setSettingMusic();
-		setSettingSound();
-		setGuide();
-		setVehicles();
-		setEquips();
-		setLimit();
-		setBuildings();
-		setMission();
-		setSign();
-		setFlags();
+		WriteMoney1();
+		WriteMoney2();
+		WriteXp();
+		WriteWarehouse();
+		WriteSettingMusic();
+		WriteSettingSound();
+		WriteGuide();
+		WriteVehicles();
+		WriteEquips();
+		WriteLimit();
+		WriteBuildings();
+		WriteMission();
+		PlayerPrefs.SetInt(PREF_SIGN_LAST_DAY, Global.SignLastDay);
+		PlayerPrefs.SetInt(PREF_SIGN_THE_DAY, Global.SignTheDay);
+		PlayerPrefs.SetInt(PREF_SIGN_SEVEN, Global.SignSeven);
+		PlayerPrefs.SetInt(PREF_SIGN_PIG, Global.SignPig);
+		PlayerPrefs.SetInt(PREF_MOREGAME_RED, Global.moregameRed);
+		PlayerPrefs.SetInt(PREF_GROCERY_NEW, Global.isGroceryNew);
+		PlayerPrefs.SetInt(PREF_TRAIN_NEW, Global.isTrainNew);
+		PlayerPrefs.SetInt(PREF_SHIP_NEW, Global.isShipNew);
 		PlayerPrefs.Save();
 	}
 
 	public static void WriteInt(string key, int value)
 	{
 		PlayerPrefs.SetInt(key, value);
-		PlayerPrefs.Save();
 	}
 
 	public static void WriteMoney1()
 	{
-		setMoney1();
-		PlayerPrefs.Save();
+		PlayerPrefs.SetInt(PREF_MONEY1, Global.money1);
 	}
 
 	public static void WriteMoney2()
 	{
-		setMoney2();
-		PlayerPrefs.Save();
+		PlayerPrefs.SetInt(PREF_MONEY2, Global.money2);
 	}
 
 	public static void WriteXp()
 	{
-		setXp();
-		PlayerPrefs.Save();
+		PlayerPrefs.SetInt(PREF_XP, Global.xp);
+		PlayerPrefs.SetInt(PREF_LEVEL, Global.curLevel);
 	}
 
 	public static void WriteWarehouse()
 	{
-		setWarehouse();
-		PlayerPrefs.Save();
+		PlayerPrefs.SetInt(PREF_WAREHOUSE, Global.WareHouseLevel);
 	}
 
 	public static void WriteSettingMusic()
 	{
-		setSettingMusic();
-		PlayerPrefs.Save();
+		PlayerPrefs.SetInt(PREF_MUSIC, Global.isMusicOn);
 	}
 
 	/// <summary>
@@ -170,94 +170,16 @@ public static class PrefHandle
 	/// </summary>
 	public static void WriteSettingSound()
 	{
-		setSettingSound();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteGuide()
-	{
-		setGuide();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteVehicles()
-	{
-		setVehicles();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteEquips()
-	{
-		setEquips();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteLimit()
-	{
-		setLimit();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteBuildings()
-	{
-		setBuildings();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteMission()
-	{
-		setMission();
-		PlayerPrefs.Save();
-	}
-
-	public static void WriteNotification(int count)
-	{
-		WriteInt(PREF_NTF_COUNT, count);
-	}
-
-	public static int ReadNotification()
-	{
-		return PlayerPrefs.GetInt(PREF_NTF_COUNT, 0);
-	}
-
-	private static void setMoney1()
-	{
-		PlayerPrefs.SetInt(PREF_MONEY1, Global.money1);
-	}
-
-	private static void setMoney2()
-	{
-		PlayerPrefs.SetInt(PREF_MONEY2, Global.money2);
-	}
-
-	private static void setXp()
-	{
-		PlayerPrefs.SetInt(PREF_XP, Global.xp);
-		PlayerPrefs.SetInt(PREF_LEVEL, Global.curLevel);
-	}
-
-	private static void setWarehouse()
-	{
-		PlayerPrefs.SetInt(PREF_WAREHOUSE, Global.WareHouseLevel);
-	}
-
-	private static void setSettingMusic()
-	{
-		PlayerPrefs.SetInt(PREF_MUSIC, Global.isMusicOn);
-	}
-
-	private static void setSettingSound()
-	{
 		PlayerPrefs.SetInt(PREF_SOUND, Global.isSoundOn);
 		PlayerPrefs.SetInt(PREF_NTF, Global.isNtfOn);
 	}
 
-	private static void setGuide()
+	public static void WriteGuide()
 	{
 		PlayerPrefs.SetInt(PREF_GUIDE_STEP, Global.curGuideStep);
 	}
 
-	private static void setVehicles()
+	public static void WriteVehicles()
 	{
 		foreach(KeyValuePair<int, int> kvp in Global.dicMachineOwn)
 		{
@@ -265,7 +187,7 @@ public static class PrefHandle
 		}
 	}
 
-	private static void setEquips()
+	public static void WriteEquips()
 	{
 		foreach(KeyValuePair<int, int> kvp in Global.dicHarvesterPartEquip)
 		{
@@ -273,14 +195,14 @@ public static class PrefHandle
 		}
 	}
 
-	private static void setLimit()
+	public static void WriteLimit()
 	{
 		PlayerPrefs.SetInt(PREF_LIMIT_GREEN_HARVESTER, Global.LimitGreenHarvester);
 		PlayerPrefs.SetInt(PREF_LIMIT_BUY, Global.LimitBuy);
 		PlayerPrefs.SetInt(PREF_AD_FREE, Global.adFree);
 	}
 
-	private static void setBuildings()
+	public static void WriteBuildings()
 	{
 		foreach(KeyValuePair<int, int> kvp in Global.dicBuildingLevel)
 		{
@@ -292,7 +214,7 @@ public static class PrefHandle
 		}
 	}
 
-	private static void setMission()
+	public static void WriteMission()
 	{
 		PlayerPrefs.SetInt(PREF_BOARDB_ID, Global.curBoardBMissionID);
 		PlayerPrefs.SetInt(PREF_BOARDC_ID, Global.curBoardCMissionID);
@@ -302,20 +224,14 @@ public static class PrefHandle
 		PlayerPrefs.SetString(PREF_BOARDC_INDEX, arrayStr(Global.curBoardCMissionIndex));
 	}
 
-	private static void setSign()
+	public static void WriteNotification(int count)
 	{
-		PlayerPrefs.SetInt(PREF_SIGN_LAST_DAY, Global.SignLastDay);
-		PlayerPrefs.SetInt(PREF_SIGN_THE_DAY, Global.SignTheDay);
-		PlayerPrefs.SetInt(PREF_SIGN_SEVEN, Global.SignSeven);
-		PlayerPrefs.SetInt(PREF_SIGN_PIG, Global.SignPig);
+		WriteInt(PREF_NTF_COUNT, count);
 	}
 
-	private static void setFlags()
+	public static int ReadNotification()
 	{
-		PlayerPrefs.SetInt(PREF_MOREGAME_RED, Global.moregameRed);
-		PlayerPrefs.SetInt(PREF_GROCERY_NEW, Global.isGroceryNew);
-		PlayerPrefs.SetInt(PREF_TRAIN_NEW, Global.isTrainNew);
-		PlayerPrefs.SetInt(PREF_SHIP_NEW, Global.isShipNew);
+		return PlayerPrefs.GetInt(PREF_NTF_COUNT, 0);
 	}
 
 	private static string arrayStr(int[] array)
