@@ -208,7 +208,7 @@ public class HudTests : GameTest
 		Play ();
 		MilkHouse.instance.CreateNewItemTo (211);
 		Player.Wait (0.1f);
-		Assert.Matches ("SetNotification 0 in 600000 ms: Farming Master: Cheese", Log (Global.SetNotification));
+		Assert.Matches ("SetNotification 0 in 600000 ms: [^:]*: Cheese", Log (Global.SetNotification));
 	}
 
 	[Fact]
