@@ -36,7 +36,7 @@ public class CubeMove : MonoBehaviour {
     /// </summary>
     public static List<Transform> getMovePath(Transform trMachine, Transform trCube1, Transform trCube2)
     {
-        // Can return null when the destination is unreachable, and the loop below then throws on
+        // Can return null when the destination is unreachable, and the test below then throws on
         // listPath.Count.
         List<Transform> listPath = CubePos1.getMinDisPath(trCube1, trCube2);
         List<Transform> list = new List<Transform>();

@@ -1,24 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The ground of one field cell, marked where a tool head last passed (cultivated, seeded or
-/// fertilized).
+/// The ground of one field cell. The marks a tool head leaves on it are only drawn, so nothing is
+/// kept here; the crop cell (Wheat) keeps the state.
 /// </summary>
 public class FieldItem {
-
-    public enum Mark {
-        None,
-        Cultivate,
-        Seed,
-        Fertilize
-    }
 
     private float minX;
     private float maxX;
     private float minZ;
     private float maxZ;
-
-    private Mark mark;
 
     public FieldItem(Vector3 center, float size) {
         minX = center.x - size / 2;
@@ -32,18 +23,11 @@ public class FieldItem {
     }
 
     public void setCultivatePoint(Vector3 point) {
-        mark = Mark.Cultivate;
     }
 
     public void setSeedPoint(Vector3 point) {
-        mark = Mark.Seed;
     }
 
     public void setFertilizePoint(Vector3 point) {
-        mark = Mark.Fertilize;
-    }
-
-    public Mark getMark() {
-        return mark;
     }
 }

@@ -13,9 +13,7 @@ public class MissionA
 	private const int STATE_REFRESH = 1;
 	private const int STATE_DELIVER = 2;
 	
-	public const int REFRESH_TIME = 300;
-	public const int DELIVER_TIME = 30;
-	private const int MAX_KIND = 3;
+	private const int DELIVER_TIME = 30;
 	
 	private List<ItemNum> lsRequire = new List<ItemNum>();
 	private int goldReward;
@@ -78,7 +76,7 @@ public class MissionA
 	
 	public void setRefreshing()
 	{
-		setWaiting(STATE_REFRESH, REFRESH_TIME);
+		setWaiting(STATE_REFRESH, Info.getProInfoByLevel(Global.curLevel).refreshTime);
 	}
 	
 	public void setDeliver()
@@ -105,20 +103,21 @@ public class MissionA
 	}
 	
 	/// <summary>
-	/// Up to three kinds of the items the level has unlocked; the rewards are what the items
-	/// sell for and their exp bonus.
+	/// Up to the level's number of kinds (ProInfo) of the items the level has unlocked; the
+	/// rewards are what the items sell for and their exp bonus.
 	/// </summary>
 	public void CreateOrder()
 	{
 		state = STATE_OPEN;
 		lsRequire.Clear();
 		List<ItemBasicInfo> lsItem = Info.getLsItemBasicInfoByLevel(Global.curLevel);
-		int kind = Mh.getRandom(1, MAX_KIND + 1);
+		ProInfo pro = Info.getProInfoByLevel(Global.curLevel);
+		int kind = Mh.getRandom(1, pro.itemKinds + 1);
 		for (int i = 0; i < kind && lsItem.Count > 0; i ++)
 		{
 			ItemBasicInfo info = lsItem[Mh.getRandom(0, lsItem.Count)];
 			lsItem.Remove(info);
-			lsRequire.Add(new ItemNum(info.id, Mh.getRandom(1, 4 + Global.curLevel)));
+			lsRequire.Add(new ItemNum(info.id, Mh.getRandom(pro.minNum, pro.maxNum + 1)));
 		}
 		setReward();
 	}

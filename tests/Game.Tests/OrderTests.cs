@@ -182,10 +182,12 @@ public class OrderTests : GameTest
 		BoardA.instance.CheckMissionComplete ();
 		Assert.True (Find ("BtnMission/Note").GetComponent<UISprite> ().enabled);
 		MissionA order = new MissionA ();
+		ProInfo pro = Info.getProInfoByLevel (5);
 		for (int i = 0; i < 30; i++) {
 			order.CreateOrder ();
 			List<ItemNum> items = order.getLsRequire ();
-			Assert.InRange (items.Count, 1, 3);
+			Assert.InRange (items.Count, 1, pro.itemKinds);
+			Assert.All (items, n => Assert.InRange (n.num, pro.minNum, pro.maxNum));
 			Assert.All (items, n => Assert.InRange (Info.getItemBasicInfoById (n.id).unlockLevel, 1, 5));
 			Assert.Equal (Worth (items, false), order.getGoldReward ());
 			Assert.Equal (Worth (items, true), order.getExpReward ());
