@@ -55,7 +55,6 @@ public static class Player
 		ResetStatics ();
 		EngineHost.Reset (saveFolder);
 		EngineHost.SceneBuilder = Scenes.Build;
-		UIEventListener.currentGuideStep = () => Global.curGuideStep;
 		EngineHost.LoadScene ("sceneLoad");
 		EngineHost.Frame ();
 	}

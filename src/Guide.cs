@@ -319,7 +319,6 @@ public class Guide : MonoBehaviour
                 break;
             // These finish steps reach the input unlock on purpose through the shared case label.
             case GUIDE_STEP_58_MISSION_FINISH://等待回报结束
-            case GUIDE_STEP_119_CATTLE_RANCH_FINISH:
             case GUIDE_STEP_213_MILK_MILL_FINISH:
             case GUIDE_STEP_411_TRAIN_FINISH:
             case GUIDE_STEP_506_FARM_FINISH:

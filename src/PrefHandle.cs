@@ -58,6 +58,7 @@ public static class PrefHandle
 		Global.isSoundOn = PlayerPrefs.GetInt(PREF_SOUND, 1);
 		Global.isNtfOn = PlayerPrefs.GetInt(PREF_NTF, 1);
 		Global.curGuideStep = PlayerPrefs.GetInt(PREF_GUIDE_STEP, 0);
+		UIEventListener.currentGuideStep = () => Global.curGuideStep;
 
 		Global.dicMachineOwn.Clear();
 		for(int id = 101; id <= 130; id++)

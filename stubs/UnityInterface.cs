@@ -1,4 +1,4 @@
-// The native device bridge stand-in: billing never completes, ads/rate/more games/analytics/notifications are only logged, login days come from the calendar.
+// The native device bridge stand-in: billing never completes, ads/rate/more games/analytics/notifications are only logged, login days come from the calendar date of the game clock.
 using System;
 using UnityEngine;
 
@@ -50,7 +50,7 @@ public static class UnityInterface
 
 	static int Today()
 	{
-		return (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+		return (int)(DateTimeOffset.FromUnixTimeSeconds((long)EngineHost.Clock).LocalDateTime.Date.Ticks / TimeSpan.TicksPerDay);
 	}
 
 	public static void CloseFeatureView() { Debug.Log("[bridge] CloseFeatureView"); }

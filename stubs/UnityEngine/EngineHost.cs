@@ -125,13 +125,16 @@ namespace UnityEngine
 
 		static double Wall() { return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds; }
 
+		/// <summary>The game clock in Unix seconds, as TimeService reads it.</summary>
+		internal static double Clock { get { return wallAtReset + lead + time; } }
+
 		static string ClockFile { get { return Path.Combine(dataFolder, "clock.txt"); } }
 
 		/// <summary>The clock never goes back: a later time already in the file (moved on by hand) stays.</summary>
 		internal static void SaveClock()
 		{
 			if (folder == null || !Directory.Exists(folder)) return;
-			double now = wallAtReset + lead + time;
+			double now = Clock;
 			if (!File.Exists(ClockFile) || ReadClock() < now)
 				File.WriteAllText(ClockFile, now.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}

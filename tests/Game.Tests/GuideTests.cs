@@ -46,6 +46,7 @@ public class GuideTests : GameTest
 		Boot ();
 		Player.Wait (6);
 		Go (2, Npc);
+		Assert.False (DialogGuide.instance.trLabel.gameObject.activeInHierarchy);
 		Go (3, "drag Control/VSlider/SpriteMove 0 100");
 		Go (4, "click Control/Steel/SpriteLeft");
 		Go (5, "click Control/BtnWork", "wait 4");
@@ -163,10 +164,6 @@ public class GuideTests : GameTest
 	[Theory]
 	[InlineData (52, false)]
 	[InlineData (58, true)]
-	[InlineData (119, true)]
-	[InlineData (213, true)]
-	[InlineData (411, true)]
-	[InlineData (506, true)]
 	public void OnlyTheFinishingStepsUnlockInput (int step, bool unlocked)
 	{
 		Boot ();

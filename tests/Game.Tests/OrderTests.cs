@@ -131,7 +131,7 @@ public class OrderTests : GameTest
 	[Fact]
 	public void GroceryBuysWithCashAndRefusesShortCashOrAFullWarehouse ()
 	{
-		Play (10);
+		Play (5);
 		Player.Tap ("ShopHouse");
 		Player.Wait (1);
 		GroceryInfo good = Info.getGroceryInfoById (DailyShop.instance.GetGoodID () [0]);
@@ -178,17 +178,18 @@ public class OrderTests : GameTest
 		Assert.False (Find ("BtnMission/Note").GetComponent<UISprite> ().enabled);
 		Player.Click ("BtnMission");
 		Assert.False (Find ("Note2").active);
-		Global.curLevel = 5;
+		Global.curLevel = 20;
 		BoardA.instance.CheckMissionComplete ();
 		Assert.True (Find ("BtnMission/Note").GetComponent<UISprite> ().enabled);
 		MissionA order = new MissionA ();
-		ProInfo pro = Info.getProInfoByLevel (5);
+		ProInfo pro = Info.getProInfoByLevel (20);
+		int slots = Find ("MissionBoard(Clone)/BoardRight").GetComponent<BoardRight> ().lsTrMissionMaterial.Count;
 		for (int i = 0; i < 30; i++) {
 			order.CreateOrder ();
 			List<ItemNum> items = order.getLsRequire ();
-			Assert.InRange (items.Count, 1, pro.itemKinds);
+			Assert.InRange (items.Count, 1, Math.Min (pro.itemKinds, slots));
 			Assert.All (items, n => Assert.InRange (n.num, pro.minNum, pro.maxNum));
-			Assert.All (items, n => Assert.InRange (Info.getItemBasicInfoById (n.id).unlockLevel, 1, 5));
+			Assert.All (items, n => Assert.InRange (Info.getItemBasicInfoById (n.id).unlockLevel, 1, 20));
 			Assert.Equal (Worth (items, false), order.getGoldReward ());
 			Assert.Equal (Worth (items, true), order.getExpReward ());
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +53,9 @@ public class TitleTests : GameTest
 		Assert.Equal (money + 200, Global.money1);
 		Player.Click ("MainScene/SpriteBtnSign");
 		Assert.True (Find (Day + "1/SpriteYes").active);
+		File.WriteAllText (Path.Combine (save, "clock.txt"), (TimeService.nowSec + 86400).ToString ());
+		Restart ();
+		Assert.Equal ("UI_mostly_forDailyBonus", Sprite (Day + "2"));
 	}
 
 	[Fact]
