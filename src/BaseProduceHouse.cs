@@ -1,10 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
+using System.Linq;
 
 /// <summary>
-/// A production building: its queue of BoardItemTo (the first produces, the rest wait behind it)
-/// and its finished output, saved as the house's json.
+/// A production building: its queue of BoardItemTo (as many produce at once as the house's
+/// level, the rest wait behind them) and its finished output, saved as the house's json.
 /// </summary>
 public class BaseProduceHouse : BaseHouse {
 
@@ -35,18 +36,27 @@ public class BaseProduceHouse : BaseHouse {
 	}
 
 	/// <summary>
-	/// The item producing keeps its start; each one after it starts when the one before ends, and
-	/// a first item that was waiting starts now. Finished items wait for the next update to move.
+	/// The first lv items (lv: the house's level) produce at once; each one after them starts when
+	/// the earliest of those ahead of it ends. An item with a free place keeps the start it was
+	/// given (the end of the item whose place it took), or starts now when it had none or that
+	/// start is still to come. Finished items wait for the next update to move.
 	/// </summary>
 	private void setQueueTime() {
-		long start = TimeService.nowSec;
+		long now = TimeService.nowSec;
+		int lv = Mathf.Max(Global.dicBuildingLevel[houseId], 1);
+		List<long> lsEnd = new List<long>();
 		for(int i = 0; i < lsItemTo.Count; i++) {
 			BoardItemTo item = lsItemTo[i];
 			if(item.getState() == Cons.ProduceState.Finished) {
 				continue;
 			}
-			item.setStartTime(item.getState() == Cons.ProduceState.Producing ? item.getStartTime() : start);
-			start = item.GetEndTime();
+			long start = item.getStartTime() > 0 ? System.Math.Min(item.getStartTime(), now) : now;
+			if(lsEnd.Count >= lv) {
+				start = lsEnd.Min();
+				lsEnd.Remove(start);
+			}
+			item.setStartTime(start);
+			lsEnd.Add(item.GetEndTime());
 		}
 	}
 

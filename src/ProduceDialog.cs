@@ -356,6 +356,8 @@ public class ProduceDialog : BaseDialog
 
 	private void checkCollision(Transform trItem)
 	{
+		// With every bought slot holding an item, a drop queues nothing.
+		if (produceHouse.getListItemTo().Count >= Global.dicProduceToNum[houseId]) return;
 		for (int i = 0; i < lsBgTo.Count; i++)
 		{
 			Transform bg = lsBgTo[i];

@@ -108,7 +108,34 @@ public class ProduceTests : GameTest
 		Player.Wait (3);
 		Assert.Single (House.getListItemFinished ());
 		Assert.Equal (Cons.ProduceState.Producing, House.getListItemTo () [0].getState ());
+		Assert.Equal (House.getListItemFinished () [0].GetEndTime (), House.getListItemTo () [0].getStartTime ());
 		Assert.Equal ("UI_store_item_cream", Find (D + "ItemFinished/ProduceFinishedItem(Clone)").GetComponent<UISprite> ().spriteName);
+	}
+
+	[Fact]
+	public void AtLevelTwoTwoItemsProduceAtOnce ()
+	{
+		Farm (8, 2, 0, 0, 2);
+		Open ();
+		Queue (1);
+		Queue (1);
+		Assert.Matches ("status:1.*status:1", Json ());
+		Player.Wait (95);
+		Assert.Empty (House.getListItemFinished ());
+		Player.Wait (3);
+		Assert.Equal (2, House.getListItemFinished ().Count);
+	}
+
+	[Fact]
+	public void ADropOnAFullQueueQueuesNothingAndUsesNothing ()
+	{
+		Farm (8, 1, 0, 0, 3);
+		Open ();
+		Queue (1);
+		Queue (1);
+		Queue (1);
+		Assert.Equal (2, House.getListItemTo ().Count);
+		Assert.Equal (1, Info.getItemNum (205));
 	}
 
 	[Fact]
