@@ -24,8 +24,15 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 
-		/// <summary>A unit box: centre at the position, size = lossyScale.</summary>
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		/// <summary>A unit box: centre at the position, size = lossyScale, turned with the object; the bounds are the
+		/// world box around it.</summary>
+		public Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale, r = transform.right * s.x, u = transform.up * s.y, f = transform.forward * s.z;
+				return new Bounds(transform.position, new Vector3(Mathf.Abs(r.x) + Mathf.Abs(u.x) + Mathf.Abs(f.x),
+					Mathf.Abs(r.y) + Mathf.Abs(u.y) + Mathf.Abs(f.y), Mathf.Abs(r.z) + Mathf.Abs(u.z) + Mathf.Abs(f.z)));
+			}
+		}
 	}
 
 	public class BoxCollider : Collider { }
