@@ -121,8 +121,8 @@ public abstract class BaseKnife : BaseKnifeType {
     }
 
     /// <summary>
-    /// Keeps the cached farm while it still contains the knife bounds and only searches all active
-    /// farms when it does not; may end up null.
+    /// Keeps the cached farm while the knife bounds still lie over it and only searches all active
+    /// farms when they do not; may end up null.
     /// </summary>
     protected void setCurFarm() {
         if (curFarm == null || !curFarm.isContainBounds(knife.collider.bounds)) {

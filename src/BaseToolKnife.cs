@@ -86,8 +86,8 @@ public abstract class BaseToolKnife : BaseKnifeType {
 	}
 
 	/// <summary>
-	/// Returns the first active farm whose bounds contain the whole collider, or null when it
-	/// straddles farms or is off every farm.
+	/// Returns the first active farm that the collider lies over, if only in part, or null when it
+	/// is off every farm.
 	/// </summary>
 	private FarmZx findCurFarm() {
 		FarmZx c = null;

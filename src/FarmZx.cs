@@ -67,10 +67,11 @@ public class FarmZx : BaseType {
     }
 
     /// <summary>
-    /// True when the box lies wholly over the field (x and z).
+    /// True when the box lies over the field (x and z), if only in part: a knife past the field's
+    /// side still works the cells under it.
     /// </summary>
     public bool isContainBounds(Bounds bounds) {
-        return bounds.min.x >= minX && bounds.max.x <= maxX && bounds.min.z >= minZ && bounds.max.z <= maxZ;
+        return bounds.max.x >= minX && bounds.min.x <= maxX && bounds.max.z >= minZ && bounds.min.z <= maxZ;
     }
 
     public bool isContainPoint(Vector3 point) {
