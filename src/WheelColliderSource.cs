@@ -4,7 +4,7 @@ using UnityEngine;
 /// The game's own wheel. No physics engine runs here, so each wheel moves its vehicle (the nearest
 /// parent with a Rigidbody) by its share: motor torque speeds it up along its forward, brake torque
 /// slows it, the speed is capped at m_maxSpeed, and SteerAngle turns it (a wheel behind the
-/// vehicle's centre turns it the other way).
+/// vehicle's centre turns it the other way, and reversing turns it REVERSE_TURN times as sharply).
 /// </summary>
 public class WheelColliderSource : MonoBehaviour {
 
@@ -14,6 +14,13 @@ public class WheelColliderSource : MonoBehaviour {
     private const float TORQUE_ACC = 0.01f;
 
     private const float WHEEL_BASE = 3f;
+
+    /// <summary>
+    /// So auto-work's K-turn (AutoMachine: reverse quarter-turn, run-out, forward quarter-turn)
+    /// steps sideways by about the run-out plus 3; a header's or tool's Knife (in its view) is a
+    /// little wider than the step its run-out gives.
+    /// </summary>
+    private const float REVERSE_TURN = 2.5f;
 
     public float m_maxSpeed;
 
@@ -64,7 +71,7 @@ public class WheelColliderSource : MonoBehaviour {
         speed = Mathf.Clamp(speed, -m_maxSpeed, m_maxSpeed);
 
         float tan = Mh.sinDeg(m_steerAngle) / Mh.cosDeg(m_steerAngle);
-        trBody.Rotate(0, side * speed * tan / WHEEL_BASE * Mathf.Rad2Deg * share * dt, 0);
+        trBody.Rotate(0, side * speed * tan / WHEEL_BASE * (speed < 0 ? REVERSE_TURN : 1) * Mathf.Rad2Deg * share * dt, 0);
 
         body.velocity = trBody.forward * speed;
         trBody.position += body.velocity * share * dt;

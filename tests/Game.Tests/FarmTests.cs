@@ -94,8 +94,16 @@ public class FarmTests : GameTest
 	{
 		Play (null, "PREF_XP", 2000, "PREF_LEVEL", 11);
 		AutoWork ();
-		Assert.InRange (Cells (w => w.getWheatLevel () == Wheat.WheatLevel.Harvest), 60, 64);
+		Assert.Equal (64, Cells (w => w.getWheatLevel () == Wheat.WheatLevel.Harvest));
 		Assert.True (Cur.transform.position.x < farm.minX);
+	}
+
+	[Fact]
+	public void AutoWorkWithTheWidestHeaderHarvestsTheWholeFieldPastItsSides ()
+	{
+		Play (null, "PREF_XP", 2000, "PREF_LEVEL", 11, "PREF_EQUIP_104", 107);
+		AutoWork ();
+		Assert.Equal (64, Cells (w => w.getWheatLevel () == Wheat.WheatLevel.Harvest));
 	}
 
 	[Fact]
