@@ -56,8 +56,8 @@ public class BaseAction : MonoBehaviour {
 			return Mathf.Pow(per, 0.5f);
 
         case PolationType.SwingIn:
-            // SwingIn divides by 3*per - 2, which is zero at per = 2/3.
-            return per*per/(3*per-2);
+            // SwingIn backs off below 0 at first and comes back to 1 at per = 1, as SwingOut mirrored.
+            return per*per*(3*per-2);
 			
 
 		case PolationType.SwingOut:

@@ -252,6 +252,7 @@ public class BaseMachine : BaseType {
 
         listTarget.Clear();
         listTarget.AddRange(CubePos1.getMinDisPath(minAngleDistanceTransform, trTarget));
+        index = 0;
     }
 
     /// <summary>

@@ -65,6 +65,7 @@ public class CubeMove : MonoBehaviour {
                 }
             }
         }
+        listCube = list;
         return list;
     }
 
@@ -108,8 +109,7 @@ public class CubeMove : MonoBehaviour {
     }
 
     /// <summary>
-    /// listCube is never filled in the code shown, so this returns at once unless another caller
-    /// adds markers to it.
+    /// Steers along the markers of the last route that getMovePath built.
     /// </summary>
     private void autoMove1()
     {

@@ -60,8 +60,8 @@ public class DialogGuide : MonoBehaviour {
 			// PingPong over 0.8 s with ease-in/out tangents makes the finger bob 20 units up and
 			// down above the target.
 			createFinger(new Vector3(274f,-212f,0f),new Vector3(274f,-192f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
-			// Only the 10001–10003 hints set this flag, so CloseHint hides only these hints and
-			// leaves regular steps alone.
+			// Only the 10001–10003 hints set this flag, and any step shown after clears it, so
+			// CloseHint hides only these hints and leaves regular steps alone.
 			bHintShowing=true;
 			break;
 		case 10002:
@@ -738,6 +738,7 @@ public class DialogGuide : MonoBehaviour {
 	/// </summary>
 	private void SetVisibility(VISTYPE type)
 	{
+		bHintShowing = false;
 		
 		switch(type)
 		{

@@ -156,17 +156,17 @@ public class DialogUpgrade : BaseDialog
 				}
 			}else{
 				halfWidth = 4 * (unlockSpriteWidth + unlockSpriteGap) + unlockLabelWidth;
-				// The first row holds indices 0 to 4, and the second row starts again from x at
-				// index 5. With exactly five icons the second row is empty but still uses a slot.
-				for(int i=0; i<lsUnlocked.Count && i < 5; i++)
+				// The first row holds indices 0 to 3, and the second row starts again from x at
+				// index 4.
+				for(int i=0; i<lsUnlocked.Count && i < 4; i++)
 				{
 					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + i * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
 				}
 				totalCount ++;
 				
-				for(int i=5; i<lsUnlocked.Count; i++)
+				for(int i=4; i<lsUnlocked.Count; i++)
 				{
-					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + (i-5) * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
+					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + (i-4) * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
 				}
 			}
 			

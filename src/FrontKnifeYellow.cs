@@ -18,7 +18,7 @@ public class FrontKnifeYellow : BaseKnife
     {
         if (isWorked)
         {
-            wheel.RotateAround(knife.transform.right, rotationSpeed * Time.deltaTime);
+            wheel.RotateAround(knife.transform.right, rotationSpeed * Mathf.Deg2Rad * Time.deltaTime);
         }
     }
 }

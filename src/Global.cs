@@ -506,8 +506,8 @@ public class Global : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only Android and the Windows editor get a path. Android writes under persistentDataPath and
-	/// the editor under the project's data folder.
+	/// The Windows editor writes under the project's data folder and every other platform under
+	/// persistentDataPath.
 	/// </summary>
 	public static string getDataPath()
 	{
@@ -520,6 +520,10 @@ public class Global : MonoBehaviour
 		else if(Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			curPath = Application.dataPath + "/mydata";
+		}
+		else
+		{
+			curPath = Application.persistentDataPath + "/mydata";
 		}
 		
 		if(!System.IO.Directory.Exists(curPath))

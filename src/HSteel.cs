@@ -75,7 +75,7 @@ public class HSteel : BaseSteel {
 		
 		float angle = Mh.atan2 (curPos.y - this.cenPos.y, curPos.x - this.cenPos.x);
 		
-		float deltaAngle = angle - this.startAngle;
+		float deltaAngle = Mh.getAngle180(angle - this.startAngle);
 
 		// Angles outside the range are ignored rather than clamped, so the wheel stays at its last
 		// valid angle.

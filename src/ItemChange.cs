@@ -40,7 +40,7 @@ public class ItemChange : MonoBehaviour
 			time -= Time.deltaTime;
 		}
 		
-		if (time <= 0 && queItemChange.Count > 0 && lsTrItem.Count > 0)
+		if (time <= 0 && queItemChange.Count > 0 && lsScriptItem.Count > 0)
 		{
 			DequeChange();
 			time = TIME_INTERVAL;

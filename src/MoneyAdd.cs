@@ -54,6 +54,8 @@ public class MoneyAdd : MonoBehaviour
 	public void StartTween()
 	{
 		gameObject.SetActiveRecursively(true);
+		tp.ResetToBeginning();
+		ta.ResetToBeginning();
 		tp.Play();
 		ta.Play();
 	}

@@ -31,7 +31,7 @@ public class SoundManager : MonoBehaviour {
     public const string Feed_Mill_active = "Feed_Mill_active";
     public const string Fertilizer_Factory_active = "Fertilizer_Factory_active";
     public const string Freight_train_active = "Freight_train_active";
-    public const string Freight_train_run = "Freight_train_run ";    
+    public const string Freight_train_run = "Freight_train_run";    
     public const string Grill_Truck_active = "Grill_Truck_active";
     public const string Grocery_Store_active = "Grocery_Store_active";
     public const string Harvester_idle = "Harvester_idle";
@@ -177,8 +177,8 @@ public class SoundManager : MonoBehaviour {
 
         // The first music is chosen when the current machine is beyond trSplitCube2 on both x and
         // z, or before trSplitCube1 on both; anywhere else gets the second.
-        if (curMachine != null && (curMachine.transform.position.x > trSplitCube2.position.x && curMachine.transform.position.z > trSplitCube2.position.z) ||
-            (curMachine.transform.position.x < trSplitCube1.position.x && curMachine.transform.position.z < trSplitCube1.position.z)) {
+        if (curMachine != null && ((curMachine.transform.position.x > trSplitCube2.position.x && curMachine.transform.position.z > trSplitCube2.position.z) ||
+            (curMachine.transform.position.x < trSplitCube1.position.x && curMachine.transform.position.z < trSplitCube1.position.z))) {
             return bgm1;
         }
         else {

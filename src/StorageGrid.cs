@@ -78,6 +78,7 @@ public class StorageGrid : MonoBehaviour {
 				lsItem.Add(item);
 			}else{
 				item = lsItem[i];
+				SetItemPosition(item.transform, i + 1);
 			}
 			item.setType(id);
 			item.refresh();

@@ -120,8 +120,8 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		/// <summary>Unity 4 form: about a world axis through the own position.</summary>
-		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle, axis) * rotation; }
+		/// <summary>Unity 4 form: about a world axis through the own position, the angle in radians.</summary>
+		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
 
 		public void Translate(Vector3 v) { position = position + rotation * v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }

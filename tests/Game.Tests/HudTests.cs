@@ -100,6 +100,34 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
+	public void StorageGridRowsMoveUpWhenTheSecondRowEmpties ()
+	{
+		Play ("Num205", 1, "Num206", 1, "Num207", 1, "PREF_LEVEL", 2, "PREF_XP", 120);
+		Player.Tap ("HouseFunc/Storage");
+		Assert.Equal (62f, Find ("Grid/Item1").transform.localPosition.y);
+		Click ("Grid/Item1");
+		Click ("RightPanel/ItemPanel/BtnAdd");
+		Click ("RightPanel/BtnSell");
+		Assert.Equal (new float[] { 0, 0, 0 }, new float[] { Find ("Grid/Item1").transform.localPosition.y,
+			Find ("Grid/Item2").transform.localPosition.y, Find ("Grid/Item3").transform.localPosition.y });
+	}
+
+	[Fact]
+	public void PopUpsPastTheFreeOnesWaitForOneToEnd ()
+	{
+		Play ();
+		foreach (Transform item in ItemChange.instance.lsTrItem) {
+			item.GetComponent<TweenAlpha> ().duration = 2.5f;
+		}
+		for (int i = 1; i <= 8; i++) {
+			Info.addNum (222, i);
+		}
+		Player.Wait (3.5f);
+		Assert.Equal ("+7", Label ("ItemChange/Item1/LabelNum"));
+		Assert.Equal ("+8", Label ("ItemChange/Item2/LabelNum"));
+	}
+
+	[Fact]
 	public void UpgradePaysCashThenOpensPayDialogWhenShort ()
 	{
 		Play ("PREF_LEVEL", 2, "PREF_XP", 120);
