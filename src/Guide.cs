@@ -39,18 +39,14 @@ public class Guide : MonoBehaviour
     public const int GUIDE_STEP_104_CATTLE_RANCH_MAP_CATTLE_OVERVIEW = 104;//牛舍概述
     public const int GUIDE_STEP_105_CATTLE_RANCH_OVERVIEW = 105;//牛舍概述（进入牛舍内部）
     public const int GUIDE_STEP_106_CATTLE_RANCH_CONFIRM = 106;//点击确认
-    /// <summary>
-    /// The names and values drift apart from here on: this constant is 107 though named 106, and so
-    /// on up to 114. Compare by value, not by the number in the name.
-    /// </summary>
-    public const int GUIDE_STEP_106_CATTLE_RANCH_NEED_COW = 107;//没有牛了，添加奶牛
-    public const int GUIDE_STEP_107_CATTLE_RANCH_ADD_COW = 108;//添加奶牛
-    public const int GUIDE_STEP_108_CATTLE_RANCH_COMFIRM_ADD = 109;//确认添加
-    public const int GUIDE_STEP_109_CATTLE_RANCH_NEED_FEED = 110;//牛食物不足，需要喂牛
-    public const int GUIDE_STEP_110_CATTLE_RANCH_DRAG_FEED = 111;//拖拽加速
-    public const int GUIDE_STEP_111_CATTLE_RANCH_ACCELERATE = 112;//加速
-    public const int GUIDE_STEP_112_CATTLE_RANCH_COMFIRM_ACCELERATE = 113;//加速牛产奶
-    public const int GUIDE_STEP_113_CATTLE_RANCH_TAP_1 = 114;//点击牛舍
+    public const int GUIDE_STEP_107_CATTLE_RANCH_NEED_COW = 107;//没有牛了，添加奶牛
+    public const int GUIDE_STEP_108_CATTLE_RANCH_ADD_COW = 108;//添加奶牛
+    public const int GUIDE_STEP_109_CATTLE_RANCH_COMFIRM_ADD = 109;//确认添加
+    public const int GUIDE_STEP_110_CATTLE_RANCH_NEED_FEED = 110;//牛食物不足，需要喂牛
+    public const int GUIDE_STEP_111_CATTLE_RANCH_DRAG_FEED = 111;//拖拽加速
+    public const int GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE = 112;//加速
+    public const int GUIDE_STEP_113_CATTLE_RANCH_COMFIRM_ACCELERATE = 113;//加速牛产奶
+    public const int GUIDE_STEP_114_CATTLE_RANCH_TAP_1 = 114;//点击牛舍
     public const int GUIDE_STEP_116_CATTLE_RANCH_UPGRADE = 116;//牛舍升级
     public const int GUIDE_STEP_117_CATTLE_RANCH_CLOSE = 117;//关闭牛舍界面
     public const int GUIDE_STEP_118_CATTLE_RANCH_QUIT = 118;//离开牛舍
