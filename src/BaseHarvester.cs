@@ -254,7 +254,7 @@ public class BaseHarvester : AutoMachine {
         base.setWork();
         // During guide step 4 the head starts one second late; scCurKnife must be assigned before
         // setWork or setIdle runs.
-        if (Global.curGuideStep == 4) {
+        if (Global.curGuideStep == Guide.GUIDE_STEP_4_WORK) {
             MyDelayAction.Add(gameObject, 1, () => scCurKnife.setWork());
         } else {
             scCurKnife.setWork();

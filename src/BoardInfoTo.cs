@@ -22,7 +22,7 @@ public class BoardInfoTo : BaseBoardInfoTo {
 		labelMinute = trTime.Find("LabelMinute").GetComponent<UILabel>();
 		labelSecond = trTime.Find("LabelSecond").GetComponent<UILabel>();
 		trAcc = transform.Find("SpriteAccelerate");
-		UIEventListener.Get(trAcc.gameObject, 207).onClick = accelerateClick;
+		UIEventListener.Get(trAcc.gameObject, Guide.GUIDE_STEP_207_MILK_MILL_ACC).onClick = accelerateClick;
 		labelAccPrice = trAcc.Find("cost").GetComponent<UILabel>();
 		trItem = transform.Find("Item1");
 		spriteItem = trItem.GetComponent<UISprite>();

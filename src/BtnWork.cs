@@ -20,9 +20,9 @@ public class BtnWork : MonoBehaviour
     {
         instance = this;
 
-        guideEnable.Add(4);
-        guideEnable.Add(9);
-        guideEnable.Add(18);
+        guideEnable.Add(Guide.GUIDE_STEP_4_WORK);
+        guideEnable.Add(Guide.GUIDE_STEP_9_WORK);
+        guideEnable.Add(Guide.GUIDE_STEP_18_WORK);
 
         spriteIcon = transform.Find("SpriteIcon").GetComponent<UISprite>();
 
@@ -44,7 +44,7 @@ public class BtnWork : MonoBehaviour
     void click(GameObject go)
     {
         // At guide step 4 work cannot be switched off again, so the tutorial cannot be undone.
-        if (Global.curGuideStep == 4 && isWork)
+        if (Global.curGuideStep == Guide.GUIDE_STEP_4_WORK && isWork)
         {
             return;
         }
@@ -57,7 +57,7 @@ public class BtnWork : MonoBehaviour
             Machines.instance.getCurMachine().setWork();
 
             // Tells the guide that work was started, so it can move on.
-            Guide.instance.SendGuideNotification(1002);
+            Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_WORK);
         }
         else
         {

@@ -23,7 +23,7 @@ public class DialogRanch : BaseDialog {
 		isAfterShow = true;
 		trClose = transform.Find("Background/SpriteClose");
 		mission = transform.Find("PanelMission").GetComponent<MissionRanch>();
-		UIEventListener.Get(trClose.gameObject,117).onClick = clickHandle;
+		UIEventListener.Get(trClose.gameObject,Guide.GUIDE_STEP_117_CATTLE_RANCH_CLOSE).onClick = clickHandle;
 		trHelp = transform.Find("Background/SpriteHelp");
 		UIEventListener.Get(trHelp.gameObject).onClick = clickHelp;
 		
@@ -46,7 +46,7 @@ public class DialogRanch : BaseDialog {
 		case Cons.RanchType.Cow:
 			curBuildingId = 104;
 			labelTitle.text = Info.getBuildingInfoById(104).name;
-			Guide.instance.SendGuideNotification(1008);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_OPEN);
 			break;
 		case Cons.RanchType.Hen:
 			curBuildingId = 105;

@@ -46,8 +46,8 @@ public class DialogUpgrade : BaseDialog
 		
 		trBtnOK = transform.Find("BtnOK");
 		List<int> lsGuideId = new List<int>();
-		lsGuideId.Add(55);
-		lsGuideId.Add(116);
+		lsGuideId.Add(Guide.GUIDE_STEP_55_MISSION_UPGRADE);
+		lsGuideId.Add(Guide.GUIDE_STEP_116_CATTLE_RANCH_UPGRADE);
 		// The two ids passed here are guide steps tied to the OK button.
 		UIEventListener.Get(trBtnOK.gameObject, lsGuideId).onClick = OnOKClick;
 		
@@ -190,9 +190,9 @@ public class DialogUpgrade : BaseDialog
 		}
 		
 		openScale();
-		if(Global.curGuideStep == 114)
+		if(Global.curGuideStep == Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1)
 		{
-			Guide.instance.SendMessage(116);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_116_CATTLE_RANCH_UPGRADE);
 		}
 	}
 	
@@ -325,7 +325,7 @@ public class DialogUpgrade : BaseDialog
 		{
 			if(Global.curUnlockBuildingId == 104)
 			{
-				Guide.instance.SendMessage(101);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_101_CATTLE_RANCH_START);
 			}
 			else if(Info.setUpgradeFarmLimitChange.Contains(newLevel))
 			{
@@ -333,12 +333,12 @@ public class DialogUpgrade : BaseDialog
 				ExpInfo curInfo = Info.getExpInfoByExp(Global.xp);
 				if(curInfo.farmLimit == 2)
 				{
-					Guide.instance.SendMessage(501);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_501_FARM_START);
 				}
 			}
 			else if(Global.curUnlockBuildingId == 115)
 			{
-				Guide.instance.SendMessage(401);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_401_TRAIN_START);
 			}
 		}
 		

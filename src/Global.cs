@@ -306,24 +306,24 @@ public class Global : MonoBehaviour
 		// guide
 		if(curUnlockBuildingId == 104)
 		{
-			Guide.instance.SendMessage(101);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_101_CATTLE_RANCH_START);
 		}
 		else if(curUnlockBuildingId == 102)
 		{
-			Guide.instance.SendMessage(201);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_201_MILK_MILL_START);
 			curUnlockBuildingId = -1;
 		}
 		else if(curUnlockBuildingId == 115)
 		{
-			Guide.instance.SendMessage(401);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_401_TRAIN_START);
 			curUnlockBuildingId = -1;
 		}
-		else if(Info.setUpgradeFarmLimitChange.Contains(curLevel) && curGuideStep < 501)
+		else if(Info.setUpgradeFarmLimitChange.Contains(curLevel) && curGuideStep < Guide.GUIDE_STEP_501_FARM_START)
 		{
 			ExpInfo info = Info.getExpInfoByExp(xp);
 			if(info.farmLimit == 2)
 			{
-				Guide.instance.SendMessage(501);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_501_FARM_START);
 			}
 		}
 		if(UIEventListener.isGuideEnable)

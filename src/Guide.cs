@@ -284,9 +284,8 @@ public class Guide : MonoBehaviour
                 /* 为了点击方便，挪动机器的地图位置 */
                 CreateFarmCollider2();
                 
-                // The id passed here is the constant 102, used as a machine id. The call returns a
-                // machine that is moved at once with no null check.
-                BaseMachine machine = Machines.instance.getMachineById(GUIDE_STEP_102_CATTLE_RANCH_MAP);
+                // The call returns machine 102, which is moved at once with no null check.
+                BaseMachine machine = Machines.instance.getMachineById(102);
                 machine.transform.localPosition = new Vector3(142, 0, -58.5f);
 
                 break;

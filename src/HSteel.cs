@@ -82,7 +82,7 @@ public class HSteel : BaseSteel {
 		if(deltaAngle > -MAX_ANGLE && deltaAngle < MAX_ANGLE) {
 			this.transform.localEulerAngles = new Vector3(0, 0, deltaAngle);
 
-			Guide.instance.SendGuideNotification(1001);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STEEL);
 		}
 	}
 	

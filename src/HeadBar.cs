@@ -67,17 +67,15 @@ public class HeadBar : MonoBehaviour {
 		trExpProgress = transform.Find("SpriteExp/ExpProgress");
 		spriteExpProgress = trExpProgress.GetComponent<UISprite>();	
 		
-		UIEventListener.Get(trBtnStore.gameObject, 11).onClick = storeClick;
+		UIEventListener.Get(trBtnStore.gameObject, Guide.GUIDE_STEP_11_STORE).onClick = storeClick;
 		UIEventListener.Get(trBtnSet.gameObject).onClick = setClick;
-		// Region ids passed with the map button as listener data, alongside the single ids given
-		// to the store and mission buttons.
-		List<int> lsRegionId = new List<int>();
-		lsRegionId.Add(102);
-		lsRegionId.Add(202);
-		lsRegionId.Add(502);
-		lsRegionId.Add(402);
-		UIEventListener.Get(trBtnMap.gameObject, lsRegionId).onClick = mapClick;
-		UIEventListener.Get(trBtnMission.gameObject, 52).onClick = missionClick;
+		List<int> lsStep = new List<int>();
+		lsStep.Add(Guide.GUIDE_STEP_102_CATTLE_RANCH_MAP);
+		lsStep.Add(Guide.GUIDE_STEP_202_MILK_MILL_MAP);
+		lsStep.Add(Guide.GUIDE_STEP_502_FARM_MAP);
+		lsStep.Add(Guide.GUIDE_STEP_402_TRAIN_MAP);
+		UIEventListener.Get(trBtnMap.gameObject, lsStep).onClick = mapClick;
+		UIEventListener.Get(trBtnMission.gameObject, Guide.GUIDE_STEP_52_MISSION).onClick = missionClick;
 		
 	}
 	
@@ -102,17 +100,17 @@ public class HeadBar : MonoBehaviour {
 		Global.enterHideMode(Cons.CameraMode.WareHouse);
 		MainContainer.instance.OpenDialog("StorePanel");
 		StorePanel.instance.showBoard();
-		Guide.instance.SendGuideNotification(1017);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STORE);
 	}
 	private void setClick(GameObject go){
 		Global.QuitGameDialog();
 	}
 	private void mapClick(GameObject go){
 		SmallPic.instance.pullOut();
-		Guide.instance.SendGuideNotification(1004);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_MAP);
 	}
 	private void missionClick(GameObject go){
-		Guide.instance.SendGuideNotification(1023);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_MISSION_CLICK);
 		MainContainer.instance.OpenDialog("MissionBoard");
 		MissionBoard.instance.showBoard();
 	}

@@ -42,7 +42,7 @@ public class Hint : MonoBehaviour {
 		if(hasYellow && cur.isHarvester()){
 			cur.stopAutoWork();
 			cur.setIdle();
-			Guide.instance.SendHint(10001);
+			Guide.instance.SendHint(Guide.HINT_HARVEST_WORK);
 			return;
 		}
 		//先检查有没有可以播种的
@@ -65,7 +65,7 @@ public class Hint : MonoBehaviour {
 						BtnChooseCrop.instance.Show();
 					cur.stopAutoWork();
 					cur.setIdle();
-					Guide.instance.SendHint(10003);
+					Guide.instance.SendHint(Guide.HINT_SEED_WORK);
 					return;
 				}
 			}
@@ -85,7 +85,7 @@ public class Hint : MonoBehaviour {
 			if(tool != null && tool.isCultivator()){
 				cur.stopAutoWork();
 				cur.setIdle();
-				Guide.instance.SendHint(10002);
+				Guide.instance.SendHint(Guide.HINT_CULTIVATE_WORK);
 				return;
 			}
 		}
@@ -97,7 +97,7 @@ public class Hint : MonoBehaviour {
 			BaseMachine harvester = Machines.instance.getMachineById(104);
 			harvester.stopAutoWork();
 			harvester.setIdle();
-			Guide.instance.SendHint(10001);
+			Guide.instance.SendHint(Guide.HINT_HARVEST_WORK);
 			return;
 		}
 		//最后切换所有的到Tractor
@@ -111,7 +111,7 @@ public class Hint : MonoBehaviour {
 				Tools.instance.LoadTool(122, cur.machineID, false);
 				cur.stopAutoWork();
 				cur.setIdle();
-				Guide.instance.SendHint(10003);
+				Guide.instance.SendHint(Guide.HINT_SEED_WORK);
 				return;
 			}else{
 				Global.forceToCrop(seed);
@@ -122,7 +122,7 @@ public class Hint : MonoBehaviour {
 				BaseMachine tractor = Machines.instance.getMachineById(102);
 				tractor.stopAutoWork();
 				tractor.setIdle();
-				Guide.instance.SendHint(10003);
+				Guide.instance.SendHint(Guide.HINT_SEED_WORK);
 				return;
 			}
 		}
@@ -131,7 +131,7 @@ public class Hint : MonoBehaviour {
 				Tools.instance.LoadTool(128, cur.machineID, false);
 				cur.stopAutoWork();
 				cur.setIdle();
-				Guide.instance.SendHint(10002);
+				Guide.instance.SendHint(Guide.HINT_CULTIVATE_WORK);
 				return;
 			}else{
 				Machines.instance.SwitchToMachine(102);
@@ -139,7 +139,7 @@ public class Hint : MonoBehaviour {
 				BaseMachine tractor = Machines.instance.getMachineById(102);
 				tractor.stopAutoWork();
 				tractor.setIdle();
-				Guide.instance.SendHint(10002);
+				Guide.instance.SendHint(Guide.HINT_CULTIVATE_WORK);
 				return;
 			}
 		}

@@ -245,7 +245,7 @@ public class Info
 
 
 		// During guide step 18 only the visual change is shown. No count is consumed.
-		if(Global.curGuideStep == 18)
+		if(Global.curGuideStep == Guide.GUIDE_STEP_18_WORK)
 		{
 			ItemChange.instance.AddChange(new ItemNum(id, -num));
 			return;

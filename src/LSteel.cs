@@ -27,7 +27,7 @@ public class LSteel : BaseSteel {
 			this.v = 0;
 		}
 
-		Guide.instance.SendGuideNotification(1001);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STEEL);
 	}
 
 	private void onPressRight(GameObject go, bool isPress) {
@@ -37,7 +37,7 @@ public class LSteel : BaseSteel {
 			this.v = 0;
 		}
 
-		Guide.instance.SendGuideNotification(1001);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STEEL);
 	}
 	
 	public override float getValue () {

@@ -286,7 +286,7 @@ public class MainCamera : MonoBehaviour {
 		}
 		if(Global.dicBuildingLevel[buidlingId] == 0){
 			// At guide step 205 the first building is unlocked for free.
-			if(Global.curGuideStep == 205 && buidlingId == 102) {//引导过程中，解锁第一个建筑时候不用扣钱
+			if(Global.curGuideStep == Guide.GUIDE_STEP_205_MILK_MILL_CLICK_BUILDING && buidlingId == 102) {//引导过程中，解锁第一个建筑时候不用扣钱
 				Global.dicBuildingLevel[bInfo.id] = 1;
 				PrefHandle.WriteBuildings();
 				openDele();
@@ -311,8 +311,8 @@ public class MainCamera : MonoBehaviour {
 	}
 	public void checkClick(string strName){
 		// With guide input disabled, clicks pass only at these guide steps.
-		if(!UIEventListener.isGuideEnable && Global.curGuideStep != 105 && Global.curGuideStep != 205
-			&& Global.curGuideStep != 505 && Global.curGuideStep != 405){
+		if(!UIEventListener.isGuideEnable && Global.curGuideStep != Guide.GUIDE_STEP_105_CATTLE_RANCH_OVERVIEW && Global.curGuideStep != Guide.GUIDE_STEP_205_MILK_MILL_CLICK_BUILDING
+			&& Global.curGuideStep != Guide.GUIDE_STEP_505_FARM_CLICK_BUILDING && Global.curGuideStep != Guide.GUIDE_STEP_405_TRAIN_CLICK_BUILDING){
 			return;
 		}
 		
@@ -353,7 +353,7 @@ public class MainCamera : MonoBehaviour {
 				string str = "The Building is locked, unlock at level "+bInfo.unlockLevel;
 				DialogInfo.instance.openDialog(str);
 			}else{
-				Guide.instance.SendGuideNotification(1034);
+				Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_TRAIN_CLICK);
 				MainContainer.instance.OpenDialog("MissionBig");
 				MissionBig.instance.showBoard(Cons.MissionBigType.Train);
 			}
@@ -367,7 +367,7 @@ public class MainCamera : MonoBehaviour {
 				MissionBig.instance.showBoard(Cons.MissionBigType.Ship);
 			}
 		}else if(strName.Equals("CowshedHouseCube")){
-			Guide.instance.SendGuideNotification(1007);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_CLICK);
 			curUnlockRanchType = Cons.RanchType.Cow;
 			HandleClickBuilding(104,OpenDialogRanch);
 		}else if(strName.Contains("HenHouse")){

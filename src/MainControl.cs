@@ -33,11 +33,9 @@ public class MainControl : MonoBehaviour {
 
 	void Awake () {
 		instance = this;
-		// The numbers passed to UIEventListener.Get are kept as written; their meaning is defined
-		// by that overload, not here.
-		UIEventListener.Get (this.trBtnMachine.gameObject, 8).onClick = this.clickSwitchMachine;
-		UIEventListener.Get (this.trBtnClose.gameObject, 118).onClick = this.clickClose;
-		UIEventListener.Get (this.trBtnUnload.gameObject, 57).onClick = this.clickSwitchTool;
+		UIEventListener.Get (this.trBtnMachine.gameObject, Guide.GUIDE_STEP_8_SWITCH_MACHINE).onClick = this.clickSwitchMachine;
+		UIEventListener.Get (this.trBtnClose.gameObject, Guide.GUIDE_STEP_118_CATTLE_RANCH_QUIT).onClick = this.clickClose;
+		UIEventListener.Get (this.trBtnUnload.gameObject, Guide.GUIDE_STEP_57_SWITCH_TOOL).onClick = this.clickSwitchTool;
 		UIEventListener.Get (this.trBtnSkip.gameObject).onClick = this.clickSkip;
 
 		this.time = 0;
@@ -79,11 +77,11 @@ public class MainControl : MonoBehaviour {
 		// devices at once.
 		machine.unloadAndDestroyDevice();
 		Tools.instance.LoadTool(toolId, machine.machineID, false);
-		Guide.instance.SendGuideNotification(1042);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_SWITCH_TOOL);
 	}
 
 	void clickSwitchMachine(GameObject go) {
-		Guide.instance.SendGuideNotification(1014);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_SWITCH_MACHINE);
 
 		// write machine JSON data files, run of switch from current machine
 		BaseMachine machine = Machines.instance.getCurMachine ();
@@ -99,7 +97,7 @@ public class MainControl : MonoBehaviour {
 	}
 
 	void clickClose(GameObject go) {
-		Guide.instance.SendGuideNotification(1041);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_HOUSE_MODE_QUIT);
 		Global.enterMachineMode ();
 	}
 

@@ -244,7 +244,7 @@ public class MissionBig : BaseDialog
 	/// </summary>
 	private void InitFakeBoard()
 	{
-		if (Global.curGuideStep >= 401 && Global.curGuideStep < 407)
+		if (Global.curGuideStep >= Guide.GUIDE_STEP_401_TRAIN_START && Global.curGuideStep < Guide.GUIDE_STEP_407_TRAIN_BOX1)
 		{
 			// Open Fake mode
 			fakeLoad = true;

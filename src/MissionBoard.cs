@@ -59,8 +59,8 @@ public class MissionBoard:BaseDialog
 		UIEventListener.Getf (trNPC.Find("Widget").gameObject).onClick = OnNPCClick;
 
 		UIEventListener.Get (trBtnDelete.gameObject).onClick = clickDel;
-		UIEventListener.Get (trBtnGain.gameObject,54).onClick = OnGainClick;
-		UIEventListener.Get( trBtnClose.gameObject,56).onClick = clickClose;
+		UIEventListener.Get (trBtnGain.gameObject,Guide.GUIDE_STEP_54_MISSION_ACCEPT).onClick = OnGainClick;
+		UIEventListener.Get( trBtnClose.gameObject,Guide.GUIDE_STEP_56_MISSION_CLOSE).onClick = clickClose;
 		boardRight = trBoardRight.GetComponent<BoardRight> ();
 		lsMissionANote = new List<MissionANote>();
 
@@ -159,7 +159,7 @@ public class MissionBoard:BaseDialog
 				boardRight.Clear();
 				curMissionA = null;
 				BoardA.instance.WriteJson();
-				Guide.instance.SendGuideNotification(1025);
+				Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_MISSION_ACCEPT);
 				SoundManager.instance.PlaySound ("UI_order_done");
 			}
 		}
@@ -167,7 +167,7 @@ public class MissionBoard:BaseDialog
 
 	void OnNPCClick(GameObject go){
 		trNPC.gameObject.SetActiveRecursively(false);
-		Guide.instance.SendGuideNotification(1043);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_MISSION_SHOW_WOMAN);
 	}
 
 	public void ShowWoman(int money,int exp){

@@ -47,7 +47,7 @@ public class MissionRanch : MonoBehaviour {
 		labelFeedNum = transform.Find("LabelFeedNum").GetComponent<UILabel>();
 		itemRight = transform.Find("ItemRight").GetComponent<RanchItemRight>();
 
-		UIEventListener.Get(trAdd.gameObject, 108).onClick = addClick;
+		UIEventListener.Get(trAdd.gameObject, Guide.GUIDE_STEP_108_CATTLE_RANCH_ADD_COW).onClick = addClick;
 
 		Mh.setInvisible(trFeedMove);
 		UIEventListener.Get(trFeed.gameObject).onPress = feedPress;
@@ -193,7 +193,7 @@ public class MissionRanch : MonoBehaviour {
 
 	private void addClick(GameObject go){
 		//guide
-		Guide.instance.SendGuideNotification(1009);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_ADD_CLICK);
 
 		//弹出确认对话框
 		MainContainer.instance.OpenDialog("DialogComfirm");
@@ -276,7 +276,7 @@ public class MissionRanch : MonoBehaviour {
 				curHouse.WriteJson();
 
 				//guide
-				Guide.instance.SendGuideNotification(1011);
+				Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_FEED);
 				if(curType == Cons.RanchType.Cow || curType == Cons.RanchType.Sheep){
 					SoundManager.instance.PlaySound("ranch_cow_eat", false);
 				}

@@ -74,7 +74,7 @@ public class MyVSlider : MonoBehaviour {
 		} else {
 			// Released below near full forward, or during early guide steps, the lever springs
 			// back to centre; near full it stays.
-			if(this.getVSliderValue () < 0.98f || Global.curGuideStep <= 19) {
+			if(this.getVSliderValue () < 0.98f || Global.curGuideStep <= Guide.GUIDE_STEP_19_SEED_FINISH) {
 				this.restore();
 			}
 		} 
@@ -92,7 +92,7 @@ public class MyVSlider : MonoBehaviour {
 			this.SetVSliderValue();
 			this.SetMoveBgPosition();
 
-			Guide.instance.SendGuideNotification(1000);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_VSLIDER);
 		}
 	}
 	

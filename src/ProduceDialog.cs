@@ -133,7 +133,7 @@ public class ProduceDialog : BaseDialog
 		
 		if(houseId==102)
 		{
-			Guide.instance.SendGuideNotification(1027);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_MILK_OPEN);
 		}
 		BuildingInfo info = Info.getBuildingInfoById(houseId);
 		
@@ -371,7 +371,7 @@ public class ProduceDialog : BaseDialog
 				List<ItemNum> errorItems = isCompoundValid();
 				// During guide step 206 production starts even when materials are missing, so the
 				// tutorial cannot stall.
-				if (Global.curGuideStep == 206||errorItems.Count==0)
+				if (Global.curGuideStep == Guide.GUIDE_STEP_206_MILK_MILL_DRAG||errorItems.Count==0)
 				{
 					StartProducing();
 				}
@@ -420,7 +420,7 @@ public class ProduceDialog : BaseDialog
 		updateItemTo();
 		produceHouse.WriteJson();	
 		
-		Guide.instance.SendGuideNotification(1028);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_DRAG);
 		SoundManager.instance.PlaySound("UI_product_add", false);
 	}
 
@@ -555,7 +555,7 @@ public class ProduceDialog : BaseDialog
 			{
 				GameObject temp = NGUITools.AddChild(trItemFinished.gameObject, preProduceFinishedItem);
 				lsTrItemFinished.Add(temp.transform);
-				UIEventListener.Get(temp, 209).onClick = onFinishedPress;
+				UIEventListener.Get(temp, Guide.GUIDE_STEP_209_MILK_MILL_GAIN).onClick = onFinishedPress;
 			}
 		}
 
@@ -607,7 +607,7 @@ public class ProduceDialog : BaseDialog
 
 		SoundManager.instance.PlaySound("UI_product_done", false);
 		
-		Guide.instance.SendGuideNotification(1030);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_GAIN);
 
 	}
 	

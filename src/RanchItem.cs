@@ -39,7 +39,7 @@ public class RanchItem : MonoBehaviour {
 		trBg = transform.Find("SpriteBg");
 		trLock = transform.Find("SpriteLock");
 
-		UIEventListener.Get(trAccelerate.gameObject, 112).onClick = accelerateClick;
+		UIEventListener.Get(trAccelerate.gameObject, Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE).onClick = accelerateClick;
 
 		spriteBg = trBg.GetComponent<UISprite>();
 		spriteAnimal = trAnimal.GetComponent<UISprite>();
@@ -183,11 +183,11 @@ public class RanchItem : MonoBehaviour {
 			DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2, Accelerate, "Finish the digestion right now?", cost);
 
 			//guide
-			Guide.instance.SendGuideNotification(1012);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_ACCELERATE);
 
 		}else{
 			//guide
-			Guide.instance.SendGuideNotification(1035);
+			Guide.instance.SendGuideNotification(Guide.GUIDE_SUPPLY_NOTIFICATION_CATTLE_RANCH_DIALOG_ACCELERATE_FAIL);
 		}
 	}
 

@@ -48,7 +48,7 @@ public class RanchItemRight : MonoBehaviour {
 				lastClickTime = curTime;
 
 				//guide
-				Guide.instance.SendGuideNotification(1013);
+				Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_TAP);
 
 				if(curType == Cons.RanchType.Cow){
 					SoundManager.instance.PlaySound("ranch_cow", false);

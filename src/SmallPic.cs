@@ -15,7 +15,7 @@ public class SmallPic : MonoBehaviour {
 	// The houses the guide leads to on the map (cattle ranch, dairy, train station, farm land),
 	// the step at which each icon answers and the notification a tap on it sends.
 	private static int[] GUIDE_HOUSE = {104, 102, 115, 0};
-	private static int[] GUIDE_STEP = {103, 203, 403, 503};
+	private static int[] GUIDE_STEP = {Guide.GUIDE_STEP_103_CATTLE_RANCH_MAP_CATTLE, Guide.GUIDE_STEP_203_MILK_MILL_MAP_ICON, Guide.GUIDE_STEP_403_TRAIN_MAP_ICON, Guide.GUIDE_STEP_503_FARM_MAP_ICON};
 	private static int[] GUIDE_NOTE = {Guide.GUIDE_NOTIFICATION_MAP_CATTLE, Guide.GUIDE_NOTIFICATION_MAP_MILK,
 		Guide.GUIDE_NOTIFICATION_MAP_TRAIN, Guide.GUIDE_NOTIFICATION_MAP_FARM};
 
@@ -47,10 +47,10 @@ public class SmallPic : MonoBehaviour {
 			}
 		}
 		List<int> lsStep = new List<int>();
-		lsStep.Add(104);
-		lsStep.Add(204);
-		lsStep.Add(404);
-		lsStep.Add(504);
+		lsStep.Add(Guide.GUIDE_STEP_104_CATTLE_RANCH_MAP_CATTLE_OVERVIEW);
+		lsStep.Add(Guide.GUIDE_STEP_204_MILK_MILL_MAP_OVERVIEW);
+		lsStep.Add(Guide.GUIDE_STEP_404_TRAIN_MAP_OVERVIEW);
+		lsStep.Add(Guide.GUIDE_STEP_504_FARM_MAP_OVERVIEW);
 		UIEventListener.Get(trBtnGo.gameObject, lsStep).onClick = goClick;
 		UIEventListener.Get(gameObject).onClick = closeClick;
 	}

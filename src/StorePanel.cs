@@ -86,7 +86,7 @@ public class StorePanel:MonoBehaviour
 		uiButtonLabel = trButtonLabel.GetComponent<UILabel>();
 		uiButtonMachineLabel = trButtonMachine.Find("LabelButton").GetComponent<UILabel>();
 
-		UIEventListener.Get(trButtonMachine.gameObject,13).onClick = OnBuyMachine;
+		UIEventListener.Get(trButtonMachine.gameObject,Guide.GUIDE_STEP_13_BUY_SEEDER).onClick = OnBuyMachine;
 		UIEventListener.Get (trButtonPart.gameObject).onClick = OnEquipPart;
 
 		dicTypeVehicle = new Dictionary<string, List<VehicleInfo>> ();
@@ -96,7 +96,7 @@ public class StorePanel:MonoBehaviour
 		dicMachinePart = new Dictionary<int, List<VehicleInfo>>();
 
 		trSpriteClose = transform.Find ("Background/SpriteClose");
-		UIEventListener.Get (trSpriteClose.gameObject,16).onClick = closeBoard;
+		UIEventListener.Get (trSpriteClose.gameObject,Guide.GUIDE_STEP_16_QUIT_STORE).onClick = closeBoard;
 
 		trToolsEquipGroup = transform.Find ("ToolsEquipGroup");
 		trBtnAttached = new Transform[3];
@@ -111,7 +111,7 @@ public class StorePanel:MonoBehaviour
 			trBtnAttachedYes[i] = trBtnAttached[i].Find("SpriteYes");
 		}
 		UIEventListener.Get(trBtnAttached[0].gameObject).onClick = OnEquipTools;
-		UIEventListener.Get (trBtnAttached [1].gameObject,15).onClick = OnEquipTools;
+		UIEventListener.Get (trBtnAttached [1].gameObject,Guide.GUIDE_STEP_15_LOAD_SEEDER).onClick = OnEquipTools;
 		UIEventListener.Get (trBtnAttached [2].gameObject).onClick = OnEquipTools;
 
 		trHelp = transform.Find ("SpriteDescBg/SpriteHelp");
@@ -156,7 +156,7 @@ public class StorePanel:MonoBehaviour
 		for(int i=0;i<lsDicKeys.Count;i++){
 			Transform tr = lsTypeSelection[i].transform;
 			if(i==2){
-				UIEventListener.Get(tr.gameObject,12).onClick = ClickType;
+				UIEventListener.Get(tr.gameObject,Guide.GUIDE_STEP_12_CHOOSE_SEEDER).onClick = ClickType;
 			}else{
 				UIEventListener.Get(tr.gameObject).onClick = ClickType;
 			}
@@ -193,7 +193,7 @@ public class StorePanel:MonoBehaviour
 				chooseMachine(lsVehicleInfo[0]);
 
 				if(i==2)
-					Guide.instance.SendGuideNotification(1018);
+					Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STORE_CHOOSE_SEEDER);
 			}else{
 				lsTypeSelection[i].spriteName = "UI_mostly_connect_dark";
 			}
@@ -257,7 +257,7 @@ public class StorePanel:MonoBehaviour
 	void OnBuyMachine(GameObject go){
 
 		if (curStatusVehicle.id == 122) {
-			Guide.instance.SendGuideNotification (1019);
+			Guide.instance.SendGuideNotification (Guide.GUIDE_NOTIFICATION_STORE_BUY_SEEDER);
 		}
 
 		// A selected part is bought instead of the machine; curStatusPart is null when the machine
@@ -444,7 +444,7 @@ public class StorePanel:MonoBehaviour
 					RefreshButtonAttached(info);
 
 					if(i==1)
-						Guide.instance.SendGuideNotification(1020);
+						Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STORE_LOAD_SEEDER);
 				}
 				break;
 			}
@@ -475,7 +475,7 @@ public class StorePanel:MonoBehaviour
 	/// models are gone.
 	/// </summary>
 	public void CloseDialog(){
-		Guide.instance.SendGuideNotification(1021);
+		Guide.instance.SendGuideNotification(Guide.GUIDE_NOTIFICATION_STORE_QUIT);
 		Global.exitHideMode ();
 		GameObject.Destroy (this.gameObject);
 		WareHouse.instance.Close ();
