@@ -55,7 +55,7 @@ public class DialogGuide : MonoBehaviour {
 	{
 		switch(msg)
 		{
-		case 10001:
+		case Guide.HINT_HARVEST_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			// PingPong over 0.8 s with ease-in/out tangents makes the finger bob 20 units up and
 			// down above the target.
@@ -64,255 +64,255 @@ public class DialogGuide : MonoBehaviour {
 			// CloseHint hides only these hints and leaves regular steps alone.
 			bHintShowing=true;
 			break;
-		case 10002:
+		case Guide.HINT_CULTIVATE_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(277f,-146f,0f),new Vector3(277f,-126f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			bHintShowing=true;
 			break;
-		case 10003:
+		case Guide.HINT_SEED_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(277f,-146f,0f),new Vector3(277f,-126f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			bHintShowing=true;
 			break;
-		case 1:
+		case Guide.GUIDE_STEP_1_INIT:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Hey, I'll help you to get started at your farm!";
 			break;
-		case 2:
+		case Guide.GUIDE_STEP_2_VSLIDER:
 			SetVisibility(VISTYPE.FINGER);
 			// This Loop curve holds the finger at the start for the first 30% of the 3 s cycle
 			// (0.9 s). It moves 167 units up over the next 1.5 s and holds at the end for the last
 			// 0.6 s.
 			createFinger(new Vector3(360f,-202f,0f),new Vector3(360f,-35f,0f),UITweener.Style.Loop,3f,new AnimationCurve(new Keyframe(0,  0, 0, 0), new Keyframe(0.3f,  0, 0, 0), new Keyframe(0.8f, 1, 0, 0),  new Keyframe(1,  1, 0, 0)));
 			break;
-		case 3:
+		case Guide.GUIDE_STEP_3_STEEL:
 			SetVisibility(VISTYPE.STEEL);
 			break;
-		case 4:
+		case Guide.GUIDE_STEP_4_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(274f,-212f,0f),new Vector3(274f,-192f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 5:
+		case Guide.GUIDE_STEP_5_GO_TO_HARVEST:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Ok, as you've learned how to [fff000]drive[-], let's start harvesting your [fff000]wheat[-].";
 			break;
-		case 6:
+		case Guide.GUIDE_STEP_6_HARVEST_ALL:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Well done! The wheat will be stored in your [fff000]Warehouse[-].";
 			break;
-		case 7:
+		case Guide.GUIDE_STEP_7_START_SEED:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="We need to [fff000]cultivate[-] the land before sowing. [fff000]Switch[-] to your [00ff00]Tractor[-] first, and then begin to work.";
 			break;
-		case 8:
+		case Guide.GUIDE_STEP_8_SWITCH_MACHINE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(277f,-279f,0f),new Vector3(277f,-259f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 9:
+		case Guide.GUIDE_STEP_9_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(277f,-146f,0f),new Vector3(277f,-126f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 10:
+		case Guide.GUIDE_STEP_10_CULTVATION_FINISH:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Nicely done, you are really one of a kind farmer! Now, it's time to sow some wheat seeds.";
 			break;
-		case 11:
+		case Guide.GUIDE_STEP_11_STORE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-280f,121f,0f),new Vector3(-280f,141f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 12:
+		case Guide.GUIDE_STEP_12_CHOOSE_SEEDER:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-34f,50f,0f),new Vector3(-34f,70f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 13:
+		case Guide.GUIDE_STEP_13_BUY_SEEDER:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(256f,-240f,0f),new Vector3(256f,-220f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 15:
+		case Guide.GUIDE_STEP_15_LOAD_SEEDER:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-48f,-266f,0f),new Vector3(-48f,-246f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 16:
-		case 117:
-		case 56:
+		case Guide.GUIDE_STEP_16_QUIT_STORE:
+		case Guide.GUIDE_STEP_117_CATTLE_RANCH_CLOSE:
+		case Guide.GUIDE_STEP_56_MISSION_CLOSE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-316f,120f,0f),new Vector3(-316f,140f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 17:
+		case Guide.GUIDE_STEP_17_NEED_SEED:
 			// Switch to machine 102 before the label appears, so the player is on that machine
 			// when the text says they are ready.
 			Machines.instance.SwitchToMachine(102);
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="The land is ready to be sown. You're all set. GO.";
 			break;
-		case 18:
+		case Guide.GUIDE_STEP_18_WORK:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(277f,-146f,0f),new Vector3(277f,-126f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 19:
+		case Guide.GUIDE_STEP_19_SEED_FINISH:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Finish sowing.";
 			break;
-		case 51:
+		case Guide.GUIDE_STEP_51_START_MISSION:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="You've got some Orders from the [00ff00]Grocery Store[-] on the town. Finish it to gain [fff000]Coins[-] and [fff000]Exp[-].";
 			break;
-		case 52:
+		case Guide.GUIDE_STEP_52_MISSION:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-146f,123f,0f),new Vector3(-146f,143f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 53:
+		case Guide.GUIDE_STEP_53_MISSION_CHOOSE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-290f,-38f,0f),new Vector3(-290f,-18f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 54:
+		case Guide.GUIDE_STEP_54_MISSION_ACCEPT:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(311f,-231f,0f),new Vector3(311f,-211f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 116:
-		case 55:
+		case Guide.GUIDE_STEP_116_CATTLE_RANCH_UPGRADE:
+		case Guide.GUIDE_STEP_55_MISSION_UPGRADE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(20f,-242f,0f),new Vector3(20f,-222f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 57:
+		case Guide.GUIDE_STEP_57_SWITCH_TOOL:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(275f,-215f,0f),new Vector3(275f,-195f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 58:
+		case Guide.GUIDE_STEP_58_MISSION_FINISH:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Nice job! You've finished the order.";
 			break;
-		case 101:
+		case Guide.GUIDE_STEP_101_CATTLE_RANCH_START:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Congratulations! You've unlocked your [00ff00]Cattle Ranch[-]. Let's pay a visit to the cows.";
 			break;
-		case 102:
-		case 202:
-		case 402:
-		case 502:
+		case Guide.GUIDE_STEP_102_CATTLE_RANCH_MAP:
+		case Guide.GUIDE_STEP_202_MILK_MILL_MAP:
+		case Guide.GUIDE_STEP_402_TRAIN_MAP:
+		case Guide.GUIDE_STEP_502_FARM_MAP:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-228f,126f,0f),new Vector3(-228f,146f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 103:
+		case Guide.GUIDE_STEP_103_CATTLE_RANCH_MAP_CATTLE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-43f,49f,0f),new Vector3(-43f,69f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 104:
-		case 204:
-		case 404:
-		case 504:
+		case Guide.GUIDE_STEP_104_CATTLE_RANCH_MAP_CATTLE_OVERVIEW:
+		case Guide.GUIDE_STEP_204_MILK_MILL_MAP_OVERVIEW:
+		case Guide.GUIDE_STEP_404_TRAIN_MAP_OVERVIEW:
+		case Guide.GUIDE_STEP_504_FARM_MAP_OVERVIEW:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(325f,-230f,0f),new Vector3(325f,-210f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 105:
-		case 205:
-		case 405:
-		case 505:
+		case Guide.GUIDE_STEP_105_CATTLE_RANCH_OVERVIEW:
+		case Guide.GUIDE_STEP_205_MILK_MILL_CLICK_BUILDING:
+		case Guide.GUIDE_STEP_405_TRAIN_CLICK_BUILDING:
+		case Guide.GUIDE_STEP_505_FARM_CLICK_BUILDING:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(20f,-88f,0f),new Vector3(20f,-68f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 107:
+		case Guide.GUIDE_STEP_107_CATTLE_RANCH_NEED_COW:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Buy a cow to produce milk.";
 			break;
-		case 108:
+		case Guide.GUIDE_STEP_108_CATTLE_RANCH_ADD_COW:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-142f,35f,0f),new Vector3(-142f,54f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 109:
-		case 113:
-		case 208:
+		case Guide.GUIDE_STEP_109_CATTLE_RANCH_COMFIRM_ADD:
+		case Guide.GUIDE_STEP_113_CATTLE_RANCH_COMFIRM_ACCELERATE:
+		case Guide.GUIDE_STEP_208_MILK_MILL_COMFIRM_ACC:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-60f,-146f,0f),new Vector3(-60f,-126f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 110:
+		case Guide.GUIDE_STEP_110_CATTLE_RANCH_NEED_FEED:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="Drag the cow feed over the cow to feed it.";
 			break;
-		case 111:
+		case Guide.GUIDE_STEP_111_CATTLE_RANCH_DRAG_FEED:
 			SetVisibility(VISTYPE.FINGER);
 			// This is a Loop, not a PingPong. The finger repeatedly travels one way from the first
 			// point to the second to show a drag.
 			createFinger(new Vector3(-62f,44f,0f),new Vector3(-298f,-28f,0f),UITweener.Style.Loop,1.5f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 112:
+		case Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-251f,-80f,0f),new Vector3(-251f,-60f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 114:
+		case Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(250f,-150f,0f),new Vector3(250f,-130f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 118:
+		case Guide.GUIDE_STEP_118_CATTLE_RANCH_QUIT:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-322f,52f,0f),new Vector3(-322f,72f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 119:
-		case 213:
+		case Guide.GUIDE_STEP_119_CATTLE_RANCH_FINISH:
+		case Guide.GUIDE_STEP_213_MILK_MILL_FINISH:
 			// These steps leave nothing on screen. The tutorial waits for something outside this
 			// class.
 			SetVisibility(VISTYPE.EMPTY);
 			break;
-		case 201:
+		case Guide.GUIDE_STEP_201_MILK_MILL_START:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="[00ff00]Dairy[-] factory is now unlocked. Let's try to produce some Cream with your milk!";
 			break;
-		case 203:
+		case Guide.GUIDE_STEP_203_MILK_MILL_MAP_ICON:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-275f,-234f,0f),new Vector3(-275f,-214f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 206:
+		case Guide.GUIDE_STEP_206_MILK_MILL_DRAG:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-237f,18f,0f),new Vector3(-46f,-258f,0f),UITweener.Style.Loop,2f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 207:
+		case Guide.GUIDE_STEP_207_MILK_MILL_ACC:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-42f,-216f,0f),new Vector3(-42f,-196f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 209:
+		case Guide.GUIDE_STEP_209_MILK_MILL_GAIN:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(17f,-111f,0f),new Vector3(17f,-91f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 506:
+		case Guide.GUIDE_STEP_506_FARM_FINISH:
 			SetVisibility(VISTYPE.EMPTY);
 			break;
-		case 501:
+		case Guide.GUIDE_STEP_501_FARM_START:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="You can own more Farm land now. Buy a new one to plant more crop.";
 			break;
-		case 503:
+		case Guide.GUIDE_STEP_503_FARM_MAP_ICON:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-31f,-55f,0f),new Vector3(-31f,-35f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 401:
+		case Guide.GUIDE_STEP_401_TRAIN_START:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="[00ff00]Freight Train[-] has arrived! They want to buy tons of products with a great price!";
 			break;
-		case 403:
+		case Guide.GUIDE_STEP_403_TRAIN_MAP_ICON:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-60f,-262f,0f),new Vector3(-60f,-242f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 406:
+		case Guide.GUIDE_STEP_406_TRAIN_DESC:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="The train is almost full. Hurry up, sell your wheat.";
 			break;
-		case 407:
+		case Guide.GUIDE_STEP_407_TRAIN_BOX1:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(-302f,-40f,0f),new Vector3(-302f,-20f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 408:
+		case Guide.GUIDE_STEP_408_TRAIN_BOX1_GAIN:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(260f,-242f,0f),new Vector3(260f,-222f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 409:
+		case Guide.GUIDE_STEP_409_TRAIN_DESC2:
 			SetVisibility(VISTYPE.NPC_LABEL1);
 			labelText.text="All boxes are packed up and ready to go. And you'll get some extra bonus.";
 			break;
-		case 410:
+		case Guide.GUIDE_STEP_410_TRAIN_DELIVER:
 			SetVisibility(VISTYPE.FINGER);
 			createFinger(new Vector3(24f,-275f,0f),new Vector3(24f,-255f,0f),UITweener.Style.PingPong,0.8f,new AnimationCurve(new Keyframe(0,  0, 0, 1), new Keyframe(1,  1, 1, 0)));
 			break;
-		case 411:
+		case Guide.GUIDE_STEP_411_TRAIN_FINISH:
 			SetVisibility(VISTYPE.EMPTY);
 			break;
 		}
@@ -327,20 +327,20 @@ public class DialogGuide : MonoBehaviour {
 		// for it. At any other step it is dropped, so repeated or late notifications do nothing.
 		switch(note)
 		{
-		case 1000:
-			if(step == 2)
+		case Guide.GUIDE_NOTIFICATION_VSLIDER:
+			if(step == Guide.GUIDE_STEP_2_VSLIDER)
 			{
-				Guide.instance.SendMessage(3);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_3_STEEL);
 			}
 			break;
-		case 1001:
-			if(step == 3)
+		case Guide.GUIDE_NOTIFICATION_STEEL:
+			if(step == Guide.GUIDE_STEP_3_STEEL)
 			{
-				Guide.instance.SendMessage(4);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_4_WORK);
 			}
 			break;
-		case 1002:
-			if(step == 4)
+		case Guide.GUIDE_NOTIFICATION_WORK:
+			if(step == Guide.GUIDE_STEP_4_WORK)
 			{
 				// Hide the finger while the camera rotates. The tutorial moves to step 5 only
 				// after the 3-second delay, when the camera has rotated back.
@@ -350,363 +350,363 @@ public class DialogGuide : MonoBehaviour {
 
 				MyDelayAction.Add(gameObject,3,()=>{
 					MainCamera.instance.RotateCamera(false);
-					Guide.instance.SendMessage(5);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_5_GO_TO_HARVEST);
 					DialogInfo.instance.openDialog("Harvester activated.");
 				});
 			}
-			else if(step == 9)
+			else if(step == Guide.GUIDE_STEP_9_WORK)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 				DialogInfo.instance.openDialog("Tractor activated.");
 			}
-			else if(step == 18)
+			else if(step == Guide.GUIDE_STEP_18_WORK)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 			}
 			break;
-		case 1003:
-			if(step == 5)
+		case Guide.GUIDE_NOTIFICATION_HARVEST_ALL:
+			if(step == Guide.GUIDE_STEP_5_GO_TO_HARVEST)
 			{
-				Guide.instance.SendMessage(6);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_6_HARVEST_ALL);
 			}
 			break;
-		case 1014:
-			if(step == 8)
+		case Guide.GUIDE_NOTIFICATION_SWITCH_MACHINE:
+			if(step == Guide.GUIDE_STEP_8_SWITCH_MACHINE)
 			{
-				Guide.instance.SendMessage(9);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_9_WORK);
 			}
 			break;
-		case 1016:
-			if(step == 9)
+		case Guide.GUIDE_NOTIFICATION_CULTIVATE_ALL:
+			if(step == Guide.GUIDE_STEP_9_WORK)
 			{
-				Guide.instance.SendMessage(10);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_10_CULTVATION_FINISH);
 			}
 			break;
-		case 1017:
-			if(step == 11)
+		case Guide.GUIDE_NOTIFICATION_STORE:
+			if(step == Guide.GUIDE_STEP_11_STORE)
 			{
-				Guide.instance.SendMessage(12);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_12_CHOOSE_SEEDER);
 			}
 			break;
-		case 1018:
-			if(step == 12)
+		case Guide.GUIDE_NOTIFICATION_STORE_CHOOSE_SEEDER:
+			if(step == Guide.GUIDE_STEP_12_CHOOSE_SEEDER)
 			{
 				// If machine 122 is already owned, step 13 is skipped and the tutorial goes
 				// straight to 15.
 				if(Global.dicMachineOwn[122]==1){
-					Guide.instance.SendMessage(15);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_15_LOAD_SEEDER);
 				}
 				else{
-					Guide.instance.SendMessage(13);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_13_BUY_SEEDER);
 				}
 			}
 			break;
-		case 1019:
-			if(step == 13)
+		case Guide.GUIDE_NOTIFICATION_STORE_BUY_SEEDER:
+			if(step == Guide.GUIDE_STEP_13_BUY_SEEDER)
 			{
-				Guide.instance.SendMessage(15);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_15_LOAD_SEEDER);
 			}
 			break;
-		case 1020:
-			if(step == 15)
+		case Guide.GUIDE_NOTIFICATION_STORE_LOAD_SEEDER:
+			if(step == Guide.GUIDE_STEP_15_LOAD_SEEDER)
 			{
-				Guide.instance.SendMessage(16);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_16_QUIT_STORE);
 			}
 			break;
-		case 1021:
-			if(step == 16)
+		case Guide.GUIDE_NOTIFICATION_STORE_QUIT:
+			if(step == Guide.GUIDE_STEP_16_QUIT_STORE)
 			{
-				Guide.instance.SendMessage(17);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_17_NEED_SEED);
 			}
 			break;
-		case 1022:
-			if(step == 18)
+		case Guide.GUIDE_NOTIFICATION_SEED_ALL:
+			if(step == Guide.GUIDE_STEP_18_WORK)
 			{
-				Guide.instance.SendMessage(19);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_19_SEED_FINISH);
 			}
 			break;
-		case 1023:
-			if(step == 52)
+		case Guide.GUIDE_NOTIFICATION_MISSION_CLICK:
+			if(step == Guide.GUIDE_STEP_52_MISSION)
 			{
 				// Hide first, then advance after 0.5 s. The next hint appears only after the UI
 				// opened by this tap has had time to show.
 				SetVisibility(VISTYPE.EMPTY);
 				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(53);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_53_MISSION_CHOOSE);
 				});
 			}
 			break;
-		case 1024:
-			if(step == 53)
+		case Guide.GUIDE_NOTIFICATION_MISSION_NOTE_CLICK:
+			if(step == Guide.GUIDE_STEP_53_MISSION_CHOOSE)
 			{
-				Guide.instance.SendMessage(54);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_54_MISSION_ACCEPT);
 			}
 			break;
-		case 1025:
-			if(step == 54)
+		case Guide.GUIDE_NOTIFICATION_MISSION_ACCEPT:
+			if(step == Guide.GUIDE_STEP_54_MISSION_ACCEPT)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 			}
 			break;
 		// At step 54 this notification jumps to 56, skipping 55. Note 1025 at the same step only
 		// hides the finger.
-		case 1043:
-			if(step == 54)
+		case Guide.GUIDE_NOTIFICATION_MISSION_SHOW_WOMAN:
+			if(step == Guide.GUIDE_STEP_54_MISSION_ACCEPT)
 			{
-				Guide.instance.SendMessage(56);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_56_MISSION_CLOSE);
 			}
 			break;
-		case 1042:
-			if(step == 57)
+		case Guide.GUIDE_NOTIFICATION_SWITCH_TOOL:
+			if(step == Guide.GUIDE_STEP_57_SWITCH_TOOL)
 			{
-				Guide.instance.SendMessage(58);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_58_MISSION_FINISH);
 			}
 			break;
-		case 1036:
-			if(step == 116)
+		case Guide.GUIDE_SUPPLY_NOTIFICATION_MISSION_UPGRADE:
+			if(step == Guide.GUIDE_STEP_116_CATTLE_RANCH_UPGRADE)
 			{
-				Guide.instance.SendMessage(117);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_117_CATTLE_RANCH_CLOSE);
 			}
 			break;
-		case 1004:
-			if(step == 102)
+		case Guide.GUIDE_NOTIFICATION_MAP:
+			if(step == Guide.GUIDE_STEP_102_CATTLE_RANCH_MAP)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(103);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_103_CATTLE_RANCH_MAP_CATTLE);
 				});
-			}else if(step == 202)
+			}else if(step == Guide.GUIDE_STEP_202_MILK_MILL_MAP)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(203);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_203_MILK_MILL_MAP_ICON);
 				});
-			}else if(step == 502)
+			}else if(step == Guide.GUIDE_STEP_502_FARM_MAP)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(503);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_503_FARM_MAP_ICON);
 				});
-			}else if(step == 402){
+			}else if(step == Guide.GUIDE_STEP_402_TRAIN_MAP){
 				SetVisibility(VISTYPE.EMPTY);
 				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(403);
-				});
-			}
-			break;
-		case 1005:
-			if(step == 103)
-			{
-				Guide.instance.SendMessage(104);
-			}
-			break;
-		case 1006:
-			if(step == 104)
-			{
-				SetVisibility(VISTYPE.EMPTY);
-				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(105);
-				});
-			}else if(step == 204){
-				SetVisibility(VISTYPE.EMPTY);
-				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(205);
-				});
-			}else if(step == 504){
-				SetVisibility(VISTYPE.EMPTY);
-				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(505);
-				});
-			}else if(step == 404){
-				SetVisibility(VISTYPE.EMPTY);
-				MyDelayAction.Add(gameObject,0.5f,()=>{
-					Guide.instance.SendMessage(405);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_403_TRAIN_MAP_ICON);
 				});
 			}
 			break;
-		case 1007:
-			if(step == 105)
+		case Guide.GUIDE_NOTIFICATION_MAP_CATTLE:
+			if(step == Guide.GUIDE_STEP_103_CATTLE_RANCH_MAP_CATTLE)
+			{
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_104_CATTLE_RANCH_MAP_CATTLE_OVERVIEW);
+			}
+			break;
+		case Guide.GUIDE_NOTIFICATION_MAP_OVERVIEW:
+			if(step == Guide.GUIDE_STEP_104_CATTLE_RANCH_MAP_CATTLE_OVERVIEW)
+			{
+				SetVisibility(VISTYPE.EMPTY);
+				MyDelayAction.Add(gameObject,0.5f,()=>{
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_105_CATTLE_RANCH_OVERVIEW);
+				});
+			}else if(step == Guide.GUIDE_STEP_204_MILK_MILL_MAP_OVERVIEW){
+				SetVisibility(VISTYPE.EMPTY);
+				MyDelayAction.Add(gameObject,0.5f,()=>{
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_205_MILK_MILL_CLICK_BUILDING);
+				});
+			}else if(step == Guide.GUIDE_STEP_504_FARM_MAP_OVERVIEW){
+				SetVisibility(VISTYPE.EMPTY);
+				MyDelayAction.Add(gameObject,0.5f,()=>{
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_505_FARM_CLICK_BUILDING);
+				});
+			}else if(step == Guide.GUIDE_STEP_404_TRAIN_MAP_OVERVIEW){
+				SetVisibility(VISTYPE.EMPTY);
+				MyDelayAction.Add(gameObject,0.5f,()=>{
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_405_TRAIN_CLICK_BUILDING);
+				});
+			}
+			break;
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_CLICK:
+			if(step == Guide.GUIDE_STEP_105_CATTLE_RANCH_OVERVIEW)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 				// Hide the finger before moving to 106. Step 106 has no visuals of its own in Init
 				// and waits for 1008.
-				Guide.instance.SendMessage(106);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_106_CATTLE_RANCH_CONFIRM);
 			}
 			break;
-		case 1008:
-			if(step == 106)
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_OPEN:
+			if(step == Guide.GUIDE_STEP_106_CATTLE_RANCH_CONFIRM)
 			{
 				// Step 106 branches on the state of the first ranch controller. If none of these
 				// cases match, the step stays at 106 until the next 1008.
 				RanchController rc = CowshedHouse.instance.getController(0);
 				if(rc.GetStatus()==RanchController.RanchStatus.Empty){
-					Guide.instance.SendMessage(107);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_107_CATTLE_RANCH_NEED_COW);
 				}else if(rc.GetStatus()==RanchController.RanchStatus.Collecting)
 				{
-					Guide.instance.SendMessage(110);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_110_CATTLE_RANCH_NEED_FEED);
 				}else if(rc.GetStatus()==RanchController.RanchStatus.Eating)
 				{
-					Guide.instance.SendMessage(112);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE);
 				}else if(rc.getPressCount()==0)
 				{
-					Guide.instance.SendMessage(114);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1);
 				}
 			}
 			break;
-		case 1009:
-			if(step == 108)
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_ADD_CLICK:
+			if(step == Guide.GUIDE_STEP_108_CATTLE_RANCH_ADD_COW)
 			{
-				Guide.instance.SendMessage(109);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_109_CATTLE_RANCH_COMFIRM_ADD);
 			}
 			break;
-		case 1010:
-			if(step == 109)
+		case Guide.GUIDE_NOTIFICATION_COMFIRM:
+			if(step == Guide.GUIDE_STEP_109_CATTLE_RANCH_COMFIRM_ADD)
 			{
-				Guide.instance.SendMessage(110);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_110_CATTLE_RANCH_NEED_FEED);
 			}
 			break;
-		case 1011:
-			if(step == 111)
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_FEED:
+			if(step == Guide.GUIDE_STEP_111_CATTLE_RANCH_DRAG_FEED)
 			{
-				Guide.instance.SendMessage(112);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE);
 			}
 			break;
-		case 1012:
-			if(step == 112)
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_DIALOG_ACCELERATE:
+			if(step == Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE)
 			{
-				Guide.instance.SendMessage(113);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_113_CATTLE_RANCH_COMFIRM_ACCELERATE);
 			}
 			break;
-		case 1035:
-			if(step == 112)
+		case Guide.GUIDE_SUPPLY_NOTIFICATION_CATTLE_RANCH_DIALOG_ACCELERATE_FAIL:
+			if(step == Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE)
 			{
-				Guide.instance.SendMessage(114);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1);
 			}
 			break;
-		case 1013:
-			if(step == 114)
+		case Guide.GUIDE_NOTIFICATION_CATTLE_RANCH_TAP:
+			if(step == Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1)
 			{
 				SetVisibility(VISTYPE.EMPTY);
 			}
 			break;
-		case 1026:
-			if(step == 203)
+		case Guide.GUIDE_NOTIFICATION_MAP_MILK:
+			if(step == Guide.GUIDE_STEP_203_MILK_MILL_MAP_ICON)
 			{
-				Guide.instance.SendMessage(204);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_204_MILK_MILL_MAP_OVERVIEW);
 			}
 			break;
-		case 1027:
-			if(step == 205)
+		case Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_MILK_OPEN:
+			if(step == Guide.GUIDE_STEP_205_MILK_MILL_CLICK_BUILDING)
 			{
 				// The order of checks matters. Finished items win, then an empty queue, then a
 				// first item that is producing. Any other state leaves the step at 205.
 				if(MilkHouse.instance.getListItemFinished().Count>0)
 				{
-					Guide.instance.SendMessage(209);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_209_MILK_MILL_GAIN);
 				}
 				else if(MilkHouse.instance.getListItemTo().Count==0)
 				{
-					Guide.instance.SendMessage(206);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_206_MILK_MILL_DRAG);
 				}
 				else if(MilkHouse.instance.getListItemTo()[0].getState()==Cons.ProduceState.Producing)
 				{
-					Guide.instance.SendMessage(207);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_207_MILK_MILL_ACC);
 				}
 					
 			}
 			break;
-		case 1028:
-			if(step == 206)
+		case Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_DRAG:
+			if(step == Guide.GUIDE_STEP_206_MILK_MILL_DRAG)
 			{
-				Guide.instance.SendMessage(207);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_207_MILK_MILL_ACC);
 			}
 			break;
-		case 1029:
-			if(step == 207)
+		case Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_ACC:
+			if(step == Guide.GUIDE_STEP_207_MILK_MILL_ACC)
 			{
-				Guide.instance.SendMessage(208);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_208_MILK_MILL_COMFIRM_ACC);
 			}
 			break;
-		case 1030:
-			if(step == 209)
+		case Guide.GUIDE_NOTIFICATION_DIALOG_PRODUCE_GAIN:
+			if(step == Guide.GUIDE_STEP_209_MILK_MILL_GAIN)
 			{
-				Guide.instance.SendMessage(213);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_213_MILK_MILL_FINISH);
 			}
 			break;
-		case 1031:
-			if(step == 503)
+		case Guide.GUIDE_NOTIFICATION_MAP_FARM:
+			if(step == Guide.GUIDE_STEP_503_FARM_MAP_ICON)
 			{
-				Guide.instance.SendMessage(504);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_504_FARM_MAP_OVERVIEW);
 			}
 			break;
-		case 1032:
-			if(step == 505)
+		case Guide.GUIDE_NOTIFICATION_FARM_CLICK:
+			if(step == Guide.GUIDE_STEP_505_FARM_CLICK_BUILDING)
 			{
-				Guide.instance.SendMessage(506);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_506_FARM_FINISH);
 			}
 			break;
-		case 1033:
-			if(step == 403)
+		case Guide.GUIDE_NOTIFICATION_MAP_TRAIN:
+			if(step == Guide.GUIDE_STEP_403_TRAIN_MAP_ICON)
 			{
-				Guide.instance.SendMessage(404);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_404_TRAIN_MAP_OVERVIEW);
 			}
 			break;
-		case 1034:
-			if(step == 405)
+		case Guide.GUIDE_NOTIFICATION_TRAIN_CLICK:
+			if(step == Guide.GUIDE_STEP_405_TRAIN_CLICK_BUILDING)
 			{
-				Guide.instance.SendMessage(406);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_406_TRAIN_DESC);
 			}
 			break;
 		// These are two separate ifs, not else-if. Because the step was read once, only one of
 		// them can match.
-		case 1037:
-			if(step == 56)
+		case Guide.GUIDE_SUPPLY_NOTIFICATION_DIALOG_CLOSE:
+			if(step == Guide.GUIDE_STEP_56_MISSION_CLOSE)
 			{
 				// At step 56 the tutorial goes to 57 only when the current machine is 102. With
 				// any other machine it skips ahead to 58.
 				if(Machines.instance.getCurMachine().machineID==102){
-					Guide.instance.SendMessage(57);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_57_SWITCH_TOOL);
 				}
 				else{
-					Guide.instance.SendMessage(58);
+					Guide.instance.SendMessage(Guide.GUIDE_STEP_58_MISSION_FINISH);
 				}
 			}
-			if(step == 117)
+			if(step == Guide.GUIDE_STEP_117_CATTLE_RANCH_CLOSE)
 			{
-				Guide.instance.SendMessage(118);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_118_CATTLE_RANCH_QUIT);
 			}
 			break;
-		case 1038:
-			if(step == 407)
+		case Guide.GUIDE_NOTIFICATION_TRAIN_BOX_CLICK:
+			if(step == Guide.GUIDE_STEP_407_TRAIN_BOX1)
 			{
-				Guide.instance.SendMessage(408);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_408_TRAIN_BOX1_GAIN);
 			}
 			break;
-		case 1039:
-			if(step == 408)
+		case Guide.GUIDE_NOTIFICATION_TRAIN_BOX_GAIN:
+			if(step == Guide.GUIDE_STEP_408_TRAIN_BOX1_GAIN)
 			{
-				Guide.instance.SendMessage(409);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_409_TRAIN_DESC2);
 			}
 			break;
-		case 1040:
-			if(step == 410)
+		case Guide.GUIDE_NOTIFICATION_TRAIN_BOX_DELIVER:
+			if(step == Guide.GUIDE_STEP_410_TRAIN_DELIVER)
 			{
-				Guide.instance.SendMessage(411);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_411_TRAIN_FINISH);
 			}
 			break;
-		case 1041:
-			if(step == 118)
+		case Guide.GUIDE_NOTIFICATION_HOUSE_MODE_QUIT:
+			if(step == Guide.GUIDE_STEP_118_CATTLE_RANCH_QUIT)
 			{
-				Guide.instance.SendMessage(119);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_119_CATTLE_RANCH_FINISH);
 			}
 			break;
-		case 1044:
-			if(step == 112)
+		case Guide.GUIDE_NOTIFICATION_COW_FULL:
+			if(step == Guide.GUIDE_STEP_112_CATTLE_RANCH_ACCELERATE)
 			{
-				Guide.instance.SendMessage(114);
-			}else if(step == 113)
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1);
+			}else if(step == Guide.GUIDE_STEP_113_CATTLE_RANCH_COMFIRM_ACCELERATE)
 			{
-				Guide.instance.SendMessage(114);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_114_CATTLE_RANCH_TAP_1);
 				// Close any confirm dialog left open from step 113, so it does not cover the next
 				// hint.
 				if(DialogComfirm.instance.IsOpen())
@@ -715,13 +715,13 @@ public class DialogGuide : MonoBehaviour {
 				}
 			}
 			break;
-		case 1045:
-			if(step == 207)
+		case Guide.GUIDE_NOTIFICATION_CREAM_FINISH:
+			if(step == Guide.GUIDE_STEP_207_MILK_MILL_ACC)
 			{
-				Guide.instance.SendMessage(209);
-			}else if(step == 208)
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_209_MILK_MILL_GAIN);
+			}else if(step == Guide.GUIDE_STEP_208_MILK_MILL_COMFIRM_ACC)
 			{
-				Guide.instance.SendMessage(209);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_209_MILK_MILL_GAIN);
 				// Close any confirm dialog left open from step 208 in the same way.
 				if(DialogComfirm.instance.IsOpen())
 				{
@@ -789,16 +789,16 @@ public class DialogGuide : MonoBehaviour {
 	void OnClick(GameObject go){
 		switch(Global.curGuideStep)
 		{
-		case 1:
-			Guide.instance.SendMessage(2);
+		case Guide.GUIDE_STEP_1_INIT:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_2_VSLIDER);
 			break;
-		case 5:
+		case Guide.GUIDE_STEP_5_GO_TO_HARVEST:
 			// At step 5 a tap only hides the dialog. The tutorial waits for notification 1003 to
 			// move to 6.
 			SetVisibility(VISTYPE.EMPTY);
 
 			break;
-		case 58:
+		case Guide.GUIDE_STEP_58_MISSION_FINISH:
 		{
 			SetVisibility(VISTYPE.EMPTY);
 			// Open the dialog before calling openScale on it.
@@ -806,58 +806,58 @@ public class DialogGuide : MonoBehaviour {
 			RatePanel.instance.openScale();
 		}
 		break;
-		case 6:
-			Guide.instance.SendMessage(7);
+		case Guide.GUIDE_STEP_6_HARVEST_ALL:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_7_START_SEED);
 			break;
-		case 7:
-			Guide.instance.SendMessage(8);
+		case Guide.GUIDE_STEP_7_START_SEED:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_8_SWITCH_MACHINE);
 			break;
-		case 10:
-			Guide.instance.SendMessage(11);
+		case Guide.GUIDE_STEP_10_CULTVATION_FINISH:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_11_STORE);
 			break;
-		case 17:
-			Guide.instance.SendMessage(18);
+		case Guide.GUIDE_STEP_17_NEED_SEED:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_18_WORK);
 			break;
-		case 19:
-			Guide.instance.SendMessage(51);
+		case Guide.GUIDE_STEP_19_SEED_FINISH:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_51_START_MISSION);
 			break;
-		case 51:
-			Guide.instance.SendMessage(52);
+		case Guide.GUIDE_STEP_51_START_MISSION:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_52_MISSION);
 			break;
-		case 101:
+		case Guide.GUIDE_STEP_101_CATTLE_RANCH_START:
 			// Clear the pending unlocked building before moving on, so its unlock is not shown
 			// again.
 			Global.curUnlockBuildingId=-1;
-			Guide.instance.SendMessage(102);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_102_CATTLE_RANCH_MAP);
 			break;
-		case 107:
-			Guide.instance.SendMessage(108);
+		case Guide.GUIDE_STEP_107_CATTLE_RANCH_NEED_COW:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_108_CATTLE_RANCH_ADD_COW);
 			break;
-		case 110:
-			Guide.instance.SendMessage(111);
+		case Guide.GUIDE_STEP_110_CATTLE_RANCH_NEED_FEED:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_111_CATTLE_RANCH_DRAG_FEED);
 			break;
-		case 201:
+		case Guide.GUIDE_STEP_201_MILK_MILL_START:
 			Global.curUnlockBuildingId=-1;
-			Guide.instance.SendMessage(202);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_202_MILK_MILL_MAP);
 			break;
-		case 501:
-			Guide.instance.SendMessage(502);
+		case Guide.GUIDE_STEP_501_FARM_START:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_502_FARM_MAP);
 			break;
-		case 401:
+		case Guide.GUIDE_STEP_401_TRAIN_START:
 			Global.curUnlockBuildingId=-1;
-			Guide.instance.SendMessage(402);
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_402_TRAIN_MAP);
 			break;
-		case 406:
+		case Guide.GUIDE_STEP_406_TRAIN_DESC:
 			// If isFakeLoad is false, the tap only hides the dialog and the step stays at 406.
 			if(!MissionBig.isFakeLoad())
 			{
 				SetVisibility(VISTYPE.EMPTY);
 			}else{
-				Guide.instance.SendMessage(407);
+				Guide.instance.SendMessage(Guide.GUIDE_STEP_407_TRAIN_BOX1);
 			}
 			break;
-		case 409:
-			Guide.instance.SendMessage(410);
+		case Guide.GUIDE_STEP_409_TRAIN_DESC2:
+			Guide.instance.SendMessage(Guide.GUIDE_STEP_410_TRAIN_DELIVER);
 			break;
 		}
 	}
