@@ -450,7 +450,7 @@ public class BaseMachine : BaseType {
         bool isRead = base.readJson();
         if (!isRead) {
             if (machineID == 102) {
-                Tools.instance.LoadTool(128, machineID, true);
+                Tools.instance.LoadTool((int)Cons.PartType.Plough_Middle_Harrow, machineID, true);
             }
         }
         return true;

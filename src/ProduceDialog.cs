@@ -244,9 +244,8 @@ public class ProduceDialog : BaseDialog
 			{
 				GameObject itemObj = Object.Instantiate(preItemToBig) as GameObject;
 				itemObj.transform.parent = trItemToParent;
-				// The slot x is the running left edge plus half the big width (38 = 76/2); the y
-				// is the same value as HEIGHT_TO.
-				itemObj.transform.localPosition = new Vector3(posX + 38, -199, 0);
+				// The slot x is the running left edge plus half the big width.
+				itemObj.transform.localPosition = new Vector3(posX + WIDTH_TO_BIG / 2, HEIGHT_TO, 0);
 				itemObj.transform.localScale = Vector3.one;
 
 				posX += WIDTH_TO_BIG + WIDTH_TO_GAP;
@@ -268,9 +267,9 @@ public class ProduceDialog : BaseDialog
 			{
 				GameObject itemObj = Object.Instantiate(preItemToSmall) as GameObject;
 				itemObj.transform.parent = trItemToParent;
-				// The x is the left edge plus about half the small width (32 for 65); slots are
+				// The x is the left edge plus half the small width (32 for 65); slots are
 				// laid out left to right as posX advances.
-				itemObj.transform.localPosition = new Vector3(posX + 32, -199, 0);
+				itemObj.transform.localPosition = new Vector3(posX + WIDTH_TO_SMALL / 2, HEIGHT_TO, 0);
 				itemObj.transform.localScale = Vector3.one;
 
 				posX += WIDTH_TO_SMALL + WIDTH_TO_GAP;
@@ -290,8 +289,8 @@ public class ProduceDialog : BaseDialog
 			}
 		}
 		// After the loop posX is the left edge after the last gap, so the add button sits right
-		// after the last slot; 20 is half of WIDTH_TO_ADD.
-		trBtnAdd.localPosition = new Vector3(posX + 20, -212, 0);
+		// after the last slot.
+		trBtnAdd.localPosition = new Vector3(posX + WIDTH_TO_ADD / 2, HEIGHT_ADD, 0);
 	}
 
 	private Vector3 vec2ToVec3(Vector2 vec)
@@ -503,9 +502,9 @@ public class ProduceDialog : BaseDialog
 			return;
 		}
 		
-		// The slot cap of 5 matches COUNT_TO; the money check comes first, so a player at the cap
-		// with too little gold sees the gold message.
-		if (Global.dicProduceToNum[houseId] >= 5)
+		// The money check comes first, so a player at the slot cap with too little gold sees the
+		// gold message.
+		if (Global.dicProduceToNum[houseId] >= COUNT_TO)
 		{
 			DialogInfo.instance.openDialog("Reach max limit");
 			return;
