@@ -216,14 +216,12 @@ public class AutoMachine : BaseMachine
 	{
 		frontFarm = null;
 
-		Vector3 rayStar = transform.position;
-		Ray ray = new Ray (rayStar, transform.forward);
+		Ray ray = new Ray (transform.position, transform.forward);
 
 		List<FarmZx> listFarm = FarmGroupZx.instance.getNearFarm (transform.position);
 		for (int i = 0; i < listFarm.Count; i++) {
-			float ddd = 15;
-			bool bTouch = listFarm [i].collider.bounds.IntersectRay (ray, out ddd);
-			if (bTouch) {
+			float distance;
+			if (listFarm [i].collider.bounds.IntersectRay (ray, out distance)) {
 				frontFarm = listFarm [i];
 			}
 		}
@@ -510,8 +508,7 @@ public class AutoMachine : BaseMachine
 		// Steering is proportional to the drift from the axis, times 0.1. In reverse the sign
 		// flips because steering acts the other way.
 		float multi = isForward ? 0.1f : -0.1f;
-		float hValue = diff * multi;
-		return hValue;
+		return diff * multi;
 	}
 
 	/// <summary>
@@ -536,7 +533,7 @@ public class AutoMachine : BaseMachine
 	{
 		// Also stores the difference in the public diffangle.
 		diffangle = Mh.getAngle0To360 (angle - curAngle);
-		return Mh.getAngle0To360 (angle - curAngle) < 180;
+		return diffangle < 180;
 	}
 
 	private bool isRightOfAngle (float curAngle, float angle)

@@ -35,7 +35,7 @@ public abstract class BaseDialog : BaseType {
 		tweenScale.SetOnFinished(
 			delegate()
 			{
-				TweenScale tweenScale2 = TweenScale.Begin(gameObject, time * 0.3f, Vector3.one);
+				TweenScale.Begin(gameObject, time * 0.3f, Vector3.one);
 			}
 		);
 		// The dialog is pushed at once and does not wait for the tween to end.
@@ -82,7 +82,7 @@ public abstract class BaseDialog : BaseType {
 	/// open order.
 	/// </summary>
 	void CommonClose() {
-		BaseDialog b = MainContainer.instance.PopDialog();
+		MainContainer.instance.PopDialog();
 		if(Global.curScene == Cons.SceneType.GAME) {
 			Guide.instance.SendGuideNotification(Cons.GuideType.DelelteOpenDialog);
 			

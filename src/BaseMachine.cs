@@ -233,8 +233,7 @@ public class BaseMachine : BaseType {
     protected float getDeltaAngle(Transform trPos) {
         Vector3 vec3 = trPos.position - transform.position;
         float angle = Mh.atan2(vec3.x, vec3.z);
-        float deltaAngle = Mh.getAngle180(angle - transform.eulerAngles.y);
-        return deltaAngle;
+        return Mh.getAngle180(angle - transform.eulerAngles.y);
     }
 
 

@@ -116,7 +116,7 @@ public abstract class BaseToolKnife : BaseKnifeType {
 		}
 	}
 
-	private Boolean isWheat(GameObject go) {
+	private bool isWheat(GameObject go) {
 		if (go != null && go.name.Contains("Wheat")) {
 			return true;
 		}
@@ -145,7 +145,7 @@ public abstract class BaseToolKnife : BaseKnifeType {
 	/// Work proceeds only when the tool is hitched to a working tractor, and seeders and spreaders
 	/// also need stock above zero.
 	/// </summary>
-	private Boolean isValid() {
+	private bool isValid() {
 		if (baseTool == null) {
 			return false;
 		} else {

@@ -72,8 +72,7 @@ public class BoardInfoFrom : MonoBehaviour
 
     public void setNum(UILabel label, int curNum, int needNum)
     {
-        string str = curNum + "/" + needNum;
-        label.text = str;
+        label.text = curNum + "/" + needNum;
     }
 
     public void setIcon(UISprite sprite, string iconName)

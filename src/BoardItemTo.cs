@@ -135,7 +135,7 @@ public class BoardItemTo {
 		// setStartTime runs next and recomputes the state from the clock, so the saved status is
 		// replaced.
 		setState((Cons.ProduceState)(node["status"].AsInt));
-		setStartTime(long.Parse((string)node["startTime"]));
+		setStartTime(long.Parse(node["startTime"]));
 	}
 	
 	public void readJsonFinished(JSONNode node) {

@@ -119,7 +119,6 @@ public class CenterTouch : MonoBehaviour
         LayerMask layerMask = 1 << LayerMask.NameToLayer("Wheat");
         if (Physics.Raycast(ray, out hit, 60, layerMask.value))
         {
-            string strName = hit.transform.name;
             // Assumes every collider on the Wheat layer has a Wheat component.
             Wheat wheat = hit.transform.GetComponent<Wheat>();
             long leftTime = wheat.GetGrowLeftTime();

@@ -352,11 +352,10 @@ public class CubeMove : MonoBehaviour {
 
     private static float getAngle(Transform tr1, Transform tr2)
     {
-        Vector3 pos = tr2.transform.position - tr1.transform.position;
+        Vector3 pos = tr2.position - tr1.position;
         // These arguments are (z, x), the reverse of the yaw convention in autoMove1, so 0 here
         // points along +X.
-        float arc = Mh.atan2(pos.z, pos.x);
-        return arc;
+        return Mh.atan2(pos.z, pos.x);
     }
 
     /// <summary>

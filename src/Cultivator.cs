@@ -31,12 +31,12 @@ public class Cultivator : BaseTool {
 	public override void setIdle() {
         base.setIdle();
 		// Lifts the body to -8° when idle and lowers it to 0° for work, over 0.5 s.
-		TweenRotation tw = TweenRotation.RotateCrossZero(trBody.gameObject, 0.5f, new Vector3(-8f, 0, 0));
+		TweenRotation.RotateCrossZero(trBody.gameObject, 0.5f, new Vector3(-8f, 0, 0));
 	}
 	
 	public override void setWork() {
         base.setWork();
-		TweenRotation tw = TweenRotation.RotateCrossZero(trBody.gameObject, 0.5f, new Vector3(0, 0, 0));
+		TweenRotation.RotateCrossZero(trBody.gameObject, 0.5f, new Vector3(0, 0, 0));
 	}
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DialogRanch : BaseDialog {
 
-	public static new DialogRanch instance;
+	public static DialogRanch instance;
 
 	private Transform trClose;
 	private Transform trHelp;

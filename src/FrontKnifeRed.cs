@@ -22,6 +22,6 @@ public class FrontKnifeRed : BaseKnife
     public void updateWheel(Rigidbody rigid)
     {
         float speed = Vector3.Dot(rigid.transform.forward, rigid.velocity);
-        trWheel.transform.RotateAround(trWheel.transform.right, speed * wheelRotationRatio);
+        trWheel.RotateAround(trWheel.right, speed * wheelRotationRatio);
     }
 }

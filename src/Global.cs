@@ -331,7 +331,7 @@ public class Global : MonoBehaviour
 			PlatformManager.ShowFullScreenTime(false);
 		}
 
-		BaseMachine currMachineType = Machines.instance.getCurMachine();
+		Machines.instance.getCurMachine();
 		UnityInterface.CloseFeatureView();
 	}
 	
@@ -467,11 +467,10 @@ public class Global : MonoBehaviour
         }
 		
 		List<BoardItemTo> ls = HouseFunc.instance.GetNtfProductionInfo();
-		long notification_now = NTF_PRODUCTION_CD;
 		for(int i = 0; i < ls.Count; i++)
 		{
 			// Each production item waits at least 5 minutes; its left time is in seconds.
-			long notification_temp = ls[i].getLeftTime() * 1000L > notification_now ? ls[i].getLeftTime() * 1000L : notification_now;
+			long notification_temp = ls[i].getLeftTime() * 1000L > NTF_PRODUCTION_CD ? ls[i].getLeftTime() * 1000L : NTF_PRODUCTION_CD;
 			UnityInterface.SetNotification(notificationCount++, "Farming Master", Info.getItemBasicInfoById(ls[i].getID()).name + " are ready to be collected.", notification_temp);
 		}
 		
@@ -554,14 +553,12 @@ public class Global : MonoBehaviour
 	
 	public static string getConfigPath(string strFile)
 	{
-		string curPath = "config/" + strFile;
-		return curPath;
+		return "config/" + strFile;
 	}
 	
 	public static string getGuidePath(string strFile)
 	{
-		string curPath = "Guide/" + strFile;
-		return curPath;
+		return "Guide/" + strFile;
 	}
 	
 	public static Vector3 getTouchPos(int index)

@@ -56,7 +56,7 @@ public class HSteel : BaseSteel {
 			this.startAngle = Mh.atan2(this.startPos.y - this.cenPos.y, this.startPos.x - this.cenPos.x);
 		} else {
 			// On release the wheel tweens back to straight, which brings getValue back to 0.
-			TweenRotation m_tweenRot= TweenRotation.RotateCrossZero(this.gameObject, 0.2f, Vector3.zero);
+			TweenRotation.RotateCrossZero(this.gameObject, 0.2f, Vector3.zero);
 		} 
 	}
 	

@@ -31,7 +31,7 @@ public class Hint : MonoBehaviour {
 		//先检查有没有成熟的，如果有成熟的，先去收割		
 		bool hasYellow = false;
 		for(int i = 0;i < FarmGroupZx.lsActiveFarm.Count; i++){
-			FarmZx farm = (FarmZx) FarmGroupZx.lsActiveFarm[i];
+			FarmZx farm = FarmGroupZx.lsActiveFarm[i];
 			if(farm.isAnyWheatYellow()){
 				hasYellow = true;
 				break;
@@ -50,7 +50,7 @@ public class Hint : MonoBehaviour {
 		Cons.ProType seed = Info.GetNextAvailableSeed();
 		if(seed != Cons.ProType.EMPTY){
 			for(int i = 0;i < FarmGroupZx.lsActiveFarm.Count; i++){
-				FarmZx farm = (FarmZx) FarmGroupZx.lsActiveFarm[i];
+				FarmZx farm = FarmGroupZx.lsActiveFarm[i];
 				if(farm.isAnyWheatCultivated()){
 					hasSeed = true;
 					break;
@@ -74,7 +74,7 @@ public class Hint : MonoBehaviour {
 		//先检查有没有可以犁地的
 		bool hasCanCultivate = false;
 		for(int i = 0;i < FarmGroupZx.lsActiveFarm.Count; i++){
-			FarmZx farm = (FarmZx) FarmGroupZx.lsActiveFarm[i];
+			FarmZx farm = FarmGroupZx.lsActiveFarm[i];
 			if(farm.isAnyWheatCanCultivate()){
 				hasCanCultivate = true;
 				break;

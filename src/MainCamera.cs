@@ -199,9 +199,6 @@ public class MainCamera : MonoBehaviour {
 				camX = transform.eulerAngles.x + angleDeltaX * smooth * Time.deltaTime;	
 			}
 			if(camMode == Cons.CameraMode.Machine){
-				Quaternion camRotation = Quaternion.Euler(0.0f, camY,0f);
-				Vector3 camLookAt = trTarget.position - camRotation * Vector3.forward * 10f;
-				float camLookAtY = trTarget.position.y + 11f;
 				// In machine mode the camera orbits the machine at the rig's horizontal distance,
 				// using the smoothed yaw, so it trails behind as the machine turns.
 				float camHypotenuse = Mh.getLength(trCube.localPosition.x,trCube.localPosition.z);

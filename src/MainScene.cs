@@ -114,8 +114,7 @@ public class MainScene : MonoBehaviour
 				if (totalTime != lastTime)
 				{
 					//刷新
-					string strTime = Mh.formatTimeWithHour((int)totalTime);
-					lastStrTime = strTime;
+					lastStrTime = Mh.formatTimeWithHour((int)totalTime);
                     labelLimitTime.text = lastStrTime;
 					lastTime = totalTime;
                     if (scriptLimitSell != null)

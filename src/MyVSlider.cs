@@ -132,10 +132,10 @@ public class MyVSlider : MonoBehaviour {
 	public void restore() {
 		this.VSliderValue = 0;
 		Vector3 destTranPos = new Vector3 (this.trMove.localPosition.x, CEN_Y, 0);
-		TweenPosition m_tweenPos = TweenPosition.Begin (this.trMove.gameObject, 0.5f, destTranPos);
+		TweenPosition.Begin (this.trMove.gameObject, 0.5f, destTranPos);
 		
 		Vector3 destBgPos = new Vector3 (this.trMoveBg.localPosition.x, CEN_Y_BG, 0);
-		TweenPosition m_tweenBgPos = TweenPosition.Begin (this.trMoveBg.gameObject, 0.5f, destBgPos);
+		TweenPosition.Begin (this.trMoveBg.gameObject, 0.5f, destBgPos);
 	}
 	
 	//Update Speed

@@ -27,7 +27,7 @@ public class NuiCamera : MonoBehaviour {
             // The layout targets 800x480; at 1280x720 the ratio is 1.7778 / 1.6667 = 1.0667, so
             // the container is stretched on x only.
             float baseRatio = 800.0f / 480.0f;
-            float curRatio = (float)Screen.width / (float)Screen.height;
+            float curRatio = (float)Screen.width / Screen.height;
             float ratio = curRatio / baseRatio;
 
             trContainer.localScale = new Vector3(ratio, 1, 1);

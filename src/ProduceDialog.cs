@@ -16,7 +16,7 @@ public class ProduceDialog : BaseDialog
 	private const int HEIGHT_TO = -199;
 	private const int HEIGHT_ADD = -212;
 
-	public static new ProduceDialog instance;
+	public static ProduceDialog instance;
 	private int houseId;
 	private BaseProduceHouse produceHouse;
 
@@ -386,7 +386,7 @@ public class ProduceDialog : BaseDialog
 						PayForProducingPrice +=  errorItems[j].num * info.goldPrice;
 					}
 					MainContainer.instance.OpenDialog("DialogComfirm");
-					DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2,new DialogComfirm.OkDelegate(PayForProducing)
+					DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2,PayForProducing
 					, "Material is not enough, buy them now?", PayForProducingPrice);
 				}
 				break;
@@ -538,7 +538,7 @@ public class ProduceDialog : BaseDialog
 	{
 		int cost = GetAddItemToCost();
 		MainContainer.instance.OpenDialog("DialogComfirm");
-		DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2,new DialogComfirm.OkDelegate(BuyItemTo)
+		DialogComfirm.instance.OpenDialog(DialogComfirm.COMFIRM_TYPE.PAYMONEY2,BuyItemTo
 		,"Buy additional slot?",cost);
 	}
 

@@ -108,6 +108,6 @@ public class RanchController {
 
 	public void readJson(JSONNode node) {
 		status = (RanchStatus)node["status"].AsInt;
-		eatStartTime = long.Parse((string)node["eatStartTime"]);
+		eatStartTime = long.Parse(node["eatStartTime"]);
 	}
 }

@@ -29,12 +29,12 @@ public class Seeder : BaseTool {
     public override void setIdle() {
         base.setIdle();
         // The work box tilts to -20° when idle and to -2° when working.
-        TweenRotation tw = TweenRotation.RotateCrossZero(trCurWorkBox.gameObject, 0.5f, new Vector3(-20f, 0, 0));
+        TweenRotation.RotateCrossZero(trCurWorkBox.gameObject, 0.5f, new Vector3(-20f, 0, 0));
     }
 
     public override void setWork() {
         base.setWork();
-        TweenRotation tw = TweenRotation.RotateCrossZero(trCurWorkBox.gameObject, 0.5f, new Vector3(-2f, 0, 0));
+        TweenRotation.RotateCrossZero(trCurWorkBox.gameObject, 0.5f, new Vector3(-2f, 0, 0));
     }
 
     public override void toolHandle(float hValue, float vValue) {

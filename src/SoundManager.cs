@@ -363,8 +363,7 @@ public class SoundManager : MonoBehaviour {
 
     #region private method
     AudioClip LoadClip(string name) {
-        AudioClip ac = Resources.Load("Sounds/" + name) as AudioClip;
-        return ac;
+        return Resources.Load("Sounds/" + name) as AudioClip;
     }
 
     Transform GetSoundObj() {

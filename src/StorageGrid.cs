@@ -39,8 +39,6 @@ public class StorageGrid : MonoBehaviour {
 		int row = ((num - 1) / 3 + 1);
 		float spaceY = 3f;
 
-		//item离y底的距离
-		float initY = 20f;
 
 		float x = PREX[(num - 1) % 3];
 		// Row 1 is centred half an item below the top of the scroll height; each later row drops
