@@ -25,7 +25,7 @@ public class AnimalInfo
 		string path = Global.getConfigPath ("Animals");
 		string txt = Mh.readResourceFile (path);
 		List<AnimalInfo> list = new List<AnimalInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -38,7 +38,7 @@ public class AnimalInfo
 
 	private static AnimalInfo getInfo (string str)
 	{
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		AnimalInfo info = new AnimalInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.name = Mh.ReplaceComma (array [1]);

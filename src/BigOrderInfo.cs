@@ -20,7 +20,7 @@ public class BigOrderInfo
 		string path = Global.getConfigPath (type == Cons.MissionBigType.Train ? "TrainOrders" : "ShipOrders");
 		string txt = Mh.readResourceFile (path);
 		List<BigOrderInfo> list = new List<BigOrderInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -33,7 +33,7 @@ public class BigOrderInfo
 
 	private static BigOrderInfo getInfo (string str)
 	{
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		BigOrderInfo info = new BigOrderInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.unlockLevel = Mh.parseInt (array [1]);

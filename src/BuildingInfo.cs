@@ -34,7 +34,7 @@ public class BuildingInfo
 		string path = Global.getConfigPath ("Buildings");
 		string txt = Mh.readResourceFile (path);
 		List<BuildingInfo> list = new List<BuildingInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -48,7 +48,7 @@ public class BuildingInfo
 	private static BuildingInfo getInfo (string str)
 	{
 		str = str.Replace ("RETURN", "\n");
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		BuildingInfo info = new BuildingInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.name = Mh.ReplaceComma (array [1]);
@@ -63,7 +63,7 @@ public class BuildingInfo
 		info.lv2Desc = Mh.ReplaceComma (array [10]);
 		info.lv3Desc = Mh.ReplaceComma (array [11]);
 		info.lsProduce = new List<int> ();
-		string[] produce = array [12].Split (new char[] { ';' });
+		string[] produce = array [12].Split (';');
 		for (int i = 0; i < produce.Length; i++) {
 			if (!Mh.isEmpty (produce [i])) {
 				info.lsProduce.Add (Mh.parseInt (produce [i]));

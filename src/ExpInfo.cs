@@ -25,7 +25,7 @@ public class ExpInfo
 		string path = Global.getConfigPath ("Exp");
 		string txt = Mh.readResourceFile (path);
 		List<ExpInfo> list = new List<ExpInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -38,7 +38,7 @@ public class ExpInfo
 
 	private static ExpInfo getInfo (string str)
 	{
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		ExpInfo info = new ExpInfo ();
 		info.level = Mh.parseInt (array [0]);
 		info.exp = Mh.parseInt (array [1]);

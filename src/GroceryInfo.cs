@@ -20,7 +20,7 @@ public class GroceryInfo
 		string path = Global.getConfigPath ("Grocery");
 		string txt = Mh.readResourceFile (path);
 		List<GroceryInfo> list = new List<GroceryInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -33,7 +33,7 @@ public class GroceryInfo
 
 	private static GroceryInfo getInfo (string str)
 	{
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		GroceryInfo info = new GroceryInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.itemId = Mh.parseInt (array [1]);

@@ -26,7 +26,7 @@ public class ItemBasicInfo
 		string path = Global.getConfigPath ("Items");
 		string txt = Mh.readResourceFile (path);
 		List<ItemBasicInfo> list = new List<ItemBasicInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -40,7 +40,7 @@ public class ItemBasicInfo
 	private static ItemBasicInfo getInfo (string str)
 	{
 		str = str.Replace ("RETURN", "\n");
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		ItemBasicInfo info = new ItemBasicInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.name = Mh.ReplaceComma (array [1]);

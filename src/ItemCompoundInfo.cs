@@ -23,7 +23,7 @@ public class ItemCompoundInfo
 		string path = Global.getConfigPath ("Compounds");
 		string txt = Mh.readResourceFile (path);
 		List<ItemCompoundInfo> list = new List<ItemCompoundInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -37,7 +37,7 @@ public class ItemCompoundInfo
 	private static ItemCompoundInfo getInfo (string str)
 	{
 		str = str.Replace ("RETURN", "\n");
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		ItemCompoundInfo info = new ItemCompoundInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.name = Mh.ReplaceComma (array [1]);

@@ -24,10 +24,10 @@ public class ItemNum
 	public static List<ItemNum> parseList (string str)
 	{
 		List<ItemNum> list = new List<ItemNum> ();
-		string[] array = str.Split (new char[] { ';' });
+		string[] array = str.Split (';');
 		for (int i = 0; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
-				string[] pair = array [i].Split (new char[] { ':' });
+				string[] pair = array [i].Split (':');
 				list.Add (new ItemNum (Mh.parseInt (pair [0]), Mh.parseInt (pair [1])));
 			}
 		}

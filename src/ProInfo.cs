@@ -26,7 +26,7 @@ public class ProInfo
 		string path = Global.getConfigPath ("Pro");
 		string txt = Mh.readResourceFile (path);
 		List<ProInfo> list = new List<ProInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		for (int i = 1; i < array.Length; i++) {
 			if (!Mh.isEmpty (array [i])) {
@@ -39,7 +39,7 @@ public class ProInfo
 
 	private static ProInfo getInfo (string str)
 	{
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		ProInfo info = new ProInfo ();
 		info.level = Mh.parseInt (array [0]);
 		info.itemKinds = Mh.parseInt (array [1]);

@@ -22,7 +22,7 @@ public class VehicleInfo
 		string path = Global.getConfigPath ("Vehicles");
 		string txt = Mh.readResourceFile (path);
 		List<VehicleInfo> list = new List<VehicleInfo> ();
-		string[] array = txt.Split (new char[] { '\n' });
+		string[] array = txt.Split ('\n');
 
 		// Row 0 is a header and is skipped, as are empty rows.
 		for (int i = 1; i < array.Length; i++) {
@@ -40,7 +40,7 @@ public class VehicleInfo
 		// without splitting the row. Each row needs at least nine comma-separated fields, or the
 		// indexing below throws.
 		str = str.Replace ("RETURN", "\n");
-		string[] array = str.Split (new char[] { ',' });
+		string[] array = str.Split (',');
 		VehicleInfo info = new VehicleInfo ();
 		info.id = Mh.parseInt (array [0]);
 		info.type = array [1];
