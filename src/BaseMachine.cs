@@ -318,29 +318,27 @@ public class BaseMachine : BaseType {
             stopAutoMove();
             return;
         }
-        float vValue = 0;
-        float hValue = 1;
+        float hValue = 0;
+        float vValue = 1;
 
         listTarget[index].renderer.material.color = Color.red;
 
         Transform target = listTarget[index];
-        Vector3 normalize = target.position - transform.position;
-        normalize = normalize.normalized;
-        float targetOriAngle = Mh.atan2(normalize.x, normalize.z);
+        Vector3 direction = target.position - transform.position;
+        direction = direction.normalized;
+        float targetOriAngle = Mh.atan2(direction.x, direction.z);
         float curOriAngle = transform.eulerAngles.y;
         float deltaAngle = Mh.getAngle180(targetOriAngle - curOriAngle);
         // Steering is proportional to the heading error: 5 degrees off gives 0.5, 10 or more
         // saturates at 1. Throttle stays at 1.
-        vValue = Mathf.Clamp(deltaAngle * 0.1f, -1, 1);
+        hValue = Mathf.Clamp(deltaAngle * 0.1f, -1, 1);
 
         // A waypoint counts as reached within dis units; the next step heads to the next one.
         if (Vector3.Distance(transform.position, target.position) < dis) {
             index++;
         }
 
-        // Arguments are passed as (steer, throttle) to match machineHandle's (hValue, vValue)
-        // order.
-        machineHandle(vValue, hValue, MOVE_TYPE.AUTOMOVE);
+        machineHandle(hValue, vValue, MOVE_TYPE.AUTOMOVE);
     }
 
 

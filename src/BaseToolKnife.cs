@@ -90,21 +90,21 @@ public abstract class BaseToolKnife : BaseKnifeType {
 	/// is off every farm.
 	/// </summary>
 	private FarmZx findCurFarm() {
-		FarmZx c = null;
+		FarmZx farm = null;
 		for (int j = 0; j < FarmGroupZx.lsActiveFarm.Count; j++) {
-			FarmZx curFarm = FarmGroupZx.lsActiveFarm[j];
-			if (curFarm.isContainBounds(collider.bounds)) {
-				c = curFarm;
+			FarmZx activeFarm = FarmGroupZx.lsActiveFarm[j];
+			if (activeFarm.isContainBounds(collider.bounds)) {
+				farm = activeFarm;
 				break;
 			}
 		}
-		return c;
+		return farm;
 	}
 
 	private void checkWheatCollision() {
-		BaseTractor b = baseTool.getTractor();
-		if (b != null) {
-			if (b.IsWork()) {
+		BaseTractor tractor = baseTool.getTractor();
+		if (tractor != null) {
+			if (tractor.IsWork()) {
 				if (getCurFarm() != null) {
 					List<Wheat> curWheat = getCurFarm().getListWheat();
 					for (int j = 0; j < curWheat.Count; j++) {

@@ -52,15 +52,15 @@ public class BoardInfoFrom : MonoBehaviour
     {
         // Maps the clicked slot to the recipe ingredient at the same index, so it needs
         // setTargetType to have run first.
-        List<ItemNum> listSimple = compoundInfo.lsItemBasic;
+        List<ItemNum> ingredients = compoundInfo.lsItemBasic;
         for (int i = 0; i < lsIcon.Count; i++)
         {
             if (lsIcon[i].gameObject == go)
             {
-                ItemNum sim = listSimple[i];
-                ItemBasicInfo info0 = Info.getItemBasicInfoById(sim.id);
+                ItemNum ingredient = ingredients[i];
+                ItemBasicInfo itemInfo = Info.getItemBasicInfoById(ingredient.id);
 
-                DialogInfo.instance.openDialog(info0.desc);
+                DialogInfo.instance.openDialog(itemInfo.desc);
             }
         }
     }

@@ -55,7 +55,7 @@ public class BtnChooseCrop : MonoBehaviour
     /// <summary>
     /// Item IDs: wheat 201, corn 202, pea 203, potato 204. Any crop not handled maps to corn.
     /// </summary>
-    void GetId()
+    void UpdateCurId()
     {
         if (Global.curChooseCrop == Cons.ProType.Wheat)
         {
@@ -130,6 +130,6 @@ public class BtnChooseCrop : MonoBehaviour
             spriteIcon.spriteName = "UI_corn";
         }
 
-        GetId();
+        UpdateCurId();
     }
 }

@@ -50,7 +50,7 @@ public class BtnChooseFert : MonoBehaviour
         return curId;
     }
 
-    void GetId()
+    void UpdateCurId()
     {
         if (Global.curChooseFert == 1)
         {
@@ -91,6 +91,6 @@ public class BtnChooseFert : MonoBehaviour
         }
 
         // Keeps curId in step with the icon; a value outside 1–2 counts as 3.
-        GetId();
+        UpdateCurId();
     }
 }

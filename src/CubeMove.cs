@@ -31,14 +31,14 @@ public class CubeMove : MonoBehaviour {
 	}
 	
     /// <summary>
-    /// trCube2 is the farm key looked up in CubePos1.dicEnd, not a waypoint. The result holds only
+    /// trEnd is the farm key looked up in CubePos1.dicEnd, not a waypoint. The result holds only
     /// newly created marker cubes, one per path waypoint, and never the waypoints themselves.
     /// </summary>
-    public static List<Transform> getMovePath(Transform trMachine, Transform trCube1, Transform trCube2)
+    public static List<Transform> getMovePath(Transform trMachine, Transform trStart, Transform trEnd)
     {
         // Can return null when the destination is unreachable, and the test below then throws on
         // listPath.Count.
-        List<Transform> listPath = CubePos1.getMinDisPath(trCube1, trCube2);
+        List<Transform> listPath = CubePos1.getMinDisPath(trStart, trEnd);
         List<Transform> list = new List<Transform>();
         if (listPath.Count == 1)
         {
@@ -359,16 +359,16 @@ public class CubeMove : MonoBehaviour {
     }
 
     /// <summary>
-    /// tr3 is ignored, and only one marker is placed at tr2's own position. A null tr1 skips the
-    /// waypoint, so this does not run when trMachine is missing.
+    /// trNext is ignored, and only one marker is placed at trCur's own position. A null trPrev
+    /// skips the waypoint, so this does not run when trMachine is missing.
     /// </summary>
-    private static void addCubeNext(Transform tr1, Transform tr2, Transform tr3, List<Transform> list)
+    private static void addCubeNext(Transform trPrev, Transform trCur, Transform trNext, List<Transform> list)
     {
-        if (tr1 == null || tr2 == null || list == null)
+        if (trPrev == null || trCur == null || list == null)
         {
             return;
         }
-        addCubeOri(tr2, list);
+        addCubeOri(trCur, list);
     }
 
 

@@ -14,7 +14,7 @@ public class CubePos1 : MonoBehaviour {
     /// Adjacency matrix of whole-unit distances, indexed by child number minus one; MAX_DIS marks
     /// no edge.
     /// </summary>
-    private static int[][] datass;
+    private static int[][] disMatrix;
 
     /// <summary>
     /// Stands for "no edge". Sums of several MAX_DIS values stay well under int overflow.
@@ -93,13 +93,13 @@ public class CubePos1 : MonoBehaviour {
     private void initEdge()
     {
         int num = listPos.Count;
-        datass = new int[num][];
-        for (int i = 0; i < datass.Length; i++)
+        disMatrix = new int[num][];
+        for (int i = 0; i < disMatrix.Length; i++)
         {
-            datass[i] = new int[num];
-            for (int j = 0; j < datass[i].Length; j++)
+            disMatrix[i] = new int[num];
+            for (int j = 0; j < disMatrix[i].Length; j++)
             {
-                datass[i][j] = MAX_DIS;
+                disMatrix[i][j] = MAX_DIS;
             }
         }
     }
@@ -110,8 +110,8 @@ public class CubePos1 : MonoBehaviour {
         int index2 = listPos.IndexOf(trCube2);
         // Truncated to an int, so an edge shorter than 1 unit costs 0.
         int dis = (int)Vector3.Distance(trCube1.position, trCube2.position);
-        datass[index1][index2] = dis;
-        datass[index2][index1] = dis;
+        disMatrix[index1][index2] = dis;
+        disMatrix[index2][index1] = dis;
     }
 
     private static void setEdge(int num1, int num2)
@@ -123,8 +123,8 @@ public class CubePos1 : MonoBehaviour {
     {
         int index1 = listPos.IndexOf(trCube1);
         int index2 = listPos.IndexOf(trCube2);
-        datass[index1][index2] = MAX_DIS;
-        datass[index2][index1] = MAX_DIS;
+        disMatrix[index1][index2] = MAX_DIS;
+        disMatrix[index2][index1] = MAX_DIS;
     }
 
     private static void setEdgeMaxDis(int num1, int num2)
@@ -259,7 +259,7 @@ public class CubePos1 : MonoBehaviour {
     {
         int index1 = listPos.IndexOf(tr1);
         int index2 = listPos.IndexOf(tr2);
-        return datass[index1][index2];
+        return disMatrix[index1][index2];
     }
 
     /// <summary>
@@ -350,8 +350,8 @@ public class CubePos1 : MonoBehaviour {
             return getPath(null, trStart);
         }
 
-        // Dijkstra by scanning every settled/unsettled pair each round, O(n^3). dic and dicList
-        // run parallel to listSet, giving the distance and path at the same index.
+        // Dijkstra by scanning every settled/unsettled pair each round, O(n^3). listDis and
+        // listPath run parallel to listSet, giving the distance and path at the same index.
         List<Transform> listSet = new List<Transform>();
         List<Transform> listUnuse = new List<Transform>();
         for (int i = 0; i < listPos.Count; i++)
@@ -367,10 +367,10 @@ public class CubePos1 : MonoBehaviour {
             }
         }
 
-        List<int> dic = new List<int>();
-        List<List<Transform>> dicList = new List<List<Transform>>();
-        dic.Add(0);
-        dicList.Add(getPath(null, trStart));
+        List<int> listDis = new List<int>();
+        List<List<Transform>> listPath = new List<List<Transform>>();
+        listDis.Add(0);
+        listPath.Add(getPath(null, trStart));
 
         while (listUnuse.Count > 0)
         {
@@ -380,8 +380,8 @@ public class CubePos1 : MonoBehaviour {
             for (int i = 0; i < listSet.Count; i++)
             {
                 Transform setTrTemp = listSet[i];
-                int setDisTemp = dic[i];
-                List<Transform> setListTemp = dicList[i];
+                int setDisTemp = listDis[i];
+                List<Transform> setListTemp = listPath[i];
                 for (int j = 0; j < listUnuse.Count; j++)
                 {
                     Transform unuseTrTemp = listUnuse[j];
@@ -403,8 +403,8 @@ public class CubePos1 : MonoBehaviour {
             {
                 return null;
             }
-            dic.Add(min);
-            dicList.Add(minList);
+            listDis.Add(min);
+            listPath.Add(minList);
 
             listSet.Add(minTr);
             listUnuse.Remove(minTr);

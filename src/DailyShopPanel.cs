@@ -136,9 +136,9 @@ public class DailyShopPanel : BaseDialog {
 	
 	void clickHelp(GameObject go) {
 		// The help text comes from building 113.
-		BuildingInfo temp = Info.getBuildingInfoById(113);
+		BuildingInfo info = Info.getBuildingInfoById(113);
 		MainContainer.instance.OpenDialog("PanelHelp");
-		HelpPanel.instance.OpenDialog(temp.name, temp.desc);
+		HelpPanel.instance.OpenDialog(info.name, info.desc);
 	}
 	
 	public void showBoard() {

@@ -7,13 +7,13 @@ public class DialogInfo : MonoBehaviour {
     public static DialogInfo instance;
     private Transform trLabelInfo;
     private UILabel labelInfo;
-    private TweenAlpha tp;
+    private TweenAlpha ta;
     void Awake()
     {
         instance = this;
         trLabelInfo = transform.Find("LabelInfo");
         labelInfo = trLabelInfo.GetComponent<UILabel>();
-        tp = trLabelInfo.GetComponent<TweenAlpha>();
+        ta = trLabelInfo.GetComponent<TweenAlpha>();
     }
 
     public void openDialog(string strText)
@@ -21,7 +21,7 @@ public class DialogInfo : MonoBehaviour {
         labelInfo.text = strText;
         // Rewinding the tween lets a new message restart the fade even while an earlier one is
         // still playing.
-        tp.ResetToBeginning();
-        tp.Play();
+        ta.ResetToBeginning();
+        ta.Play();
     }
 }

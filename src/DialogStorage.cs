@@ -82,7 +82,7 @@ public class DialogStorage : BaseDialog {
 	public void RefreshGrid(){
 		int totalNum = storageGrid.refresh();
 		//README 临时存储物品总数
-		Info.tempItemTotalNum = totalNum;
+		Info.itemTotalNum = totalNum;
 		labelCapacity.text = "" + totalNum + "/" + Global.GetWarehouseCapacity(Global.WareHouseLevel);
 	}
 
@@ -130,7 +130,7 @@ public class DialogStorage : BaseDialog {
 		PrefHandle.WriteWarehouse();
 		
 		int capacity = Global.GetWarehouseCapacity(Global.WareHouseLevel);
-		labelCapacity.text = Info.tempItemTotalNum + "/" + capacity;
+		labelCapacity.text = Info.itemTotalNum + "/" + capacity;
 		MainCapacity.instance.Sync();
 		UnityInterface.logEvent("Game", "Ware", "Ware_level_" + Global.WareHouseLevel);
 	}

@@ -145,34 +145,34 @@ public class DialogUpgrade : BaseDialog
 		
 		if(lsUnlocked.Count > 0)
 		{
-			float halfWidth = 0;
+			float rowWidth = 0;
 			// The row width counts each icon plus its gap, then the trailing label. With 3 icons:
 			// 3 * (60 + 20) + 90 = 330, so the row starts at -165.
 			if(lsUnlocked.Count <=4){
-				halfWidth = lsUnlocked.Count * (unlockSpriteWidth + unlockSpriteGap) + unlockLabelWidth;
+				rowWidth = lsUnlocked.Count * (unlockSpriteWidth + unlockSpriteGap) + unlockLabelWidth;
 				for(int i=0; i<lsUnlocked.Count; i++)
 				{
-					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + i * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
+					lsUnlocked[i].localPosition = new Vector3(- rowWidth /2 + i * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
 				}
 			}else{
-				halfWidth = 4 * (unlockSpriteWidth + unlockSpriteGap) + unlockLabelWidth;
+				rowWidth = 4 * (unlockSpriteWidth + unlockSpriteGap) + unlockLabelWidth;
 				// The first row holds indices 0 to 3, and the second row starts again from x at
 				// index 4.
 				for(int i=0; i<lsUnlocked.Count && i < 4; i++)
 				{
-					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + i * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
+					lsUnlocked[i].localPosition = new Vector3(- rowWidth /2 + i * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
 				}
 				totalCount ++;
 				
 				for(int i=4; i<lsUnlocked.Count; i++)
 				{
-					lsUnlocked[i].localPosition = new Vector3(- halfWidth /2 + (i-4) * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
+					lsUnlocked[i].localPosition = new Vector3(- rowWidth /2 + (i-4) * (unlockSpriteWidth + unlockSpriteGap) + unlockSpriteWidth /2, pos[totalCount], 0);
 				}
 			}
 			
 			// The label sits at the right edge, on the last row that the icons use. totalCount
 			// then moves on to the next slot.
-			trLabelUnlock.localPosition = new Vector3(halfWidth/2 - unlockLabelWidth/2, pos[totalCount++], 0);
+			trLabelUnlock.localPosition = new Vector3(rowWidth/2 - unlockLabelWidth/2, pos[totalCount++], 0);
 		}
 		else
 		{

@@ -9,7 +9,7 @@ public class DialogWheat : MonoBehaviour
 	
 	private UISprite spriteWheat;
 	
-	private TweenAlpha tp;
+	private TweenAlpha ta;
 	
 	void Awake()
 	{
@@ -18,7 +18,7 @@ public class DialogWheat : MonoBehaviour
 		trLabelInfo = transform.Find("LabelInfo");
 		labelInfo = trLabelInfo.GetComponent<UILabel>();
 		spriteWheat = trLabelInfo.Find("Sprite").GetComponent<UISprite>();
-		tp = trLabelInfo.GetComponent<TweenAlpha>();
+		ta = trLabelInfo.GetComponent<TweenAlpha>();
 	}
 	
 	/// <summary>
@@ -29,7 +29,7 @@ public class DialogWheat : MonoBehaviour
 	{
 		labelInfo.text = strText;
 		spriteWheat.spriteName = Info.getItemSpriteName(id);
-		tp.ResetToBeginning();
-		tp.Play();
+		ta.ResetToBeginning();
+		ta.Play();
 	}
 }

@@ -476,26 +476,26 @@ public class Global : MonoBehaviour
 		
 		// The daily reminder lands at hour 19 today if it is before 19:00. Otherwise it lands at
 		// hour 19 tomorrow.
-		int sleeptime = TimeService.getHour();
-		long zerotime = 0;
+		int hour = TimeService.getHour();
+		long firstDelay = 0;
 		// 86400000 ms.
 		long day = 24 * 60 * 1000L * 60L;
-		if(sleeptime < 19)
+		if(hour < 19)
 		{
-            zerotime = TimeService.GetSpanTimeFromNow(19, TimeService.getMinite(), 0) * 1000L;
-            UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length - 1)], zerotime);
+            firstDelay = TimeService.GetSpanTimeFromNow(19, TimeService.getMinite(), 0) * 1000L;
+            UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length - 1)], firstDelay);
 		}
 		else
 		{
-            zerotime = TimeService.GetSpanTimeFromNow(19, TimeService.getMinite(), 0) * 1000L + day;
-            UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime);
+            firstDelay = TimeService.GetSpanTimeFromNow(19, TimeService.getMinite(), 0) * 1000L + day;
+            UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay);
 		}
         // Follow-up reminders come 1, 2, 3, 6 and 13 days after the first.
-        UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime + day);
-		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime + day * 2);
-		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime + day * 3);
-		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime + day * 6);
-        UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], zerotime + day * 13);
+        UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay + day);
+		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay + day * 2);
+		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay + day * 3);
+		UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay + day * 6);
+        UnityInterface.SetNotification(notificationCount++, "Farming Master", CallBackMessage[Mh.getRandom(0, CallBackMessage.Length)], firstDelay + day * 13);
 		PrefHandle.WriteNotification(notificationCount);
 	}
 	
@@ -533,7 +533,7 @@ public class Global : MonoBehaviour
 	}
 	
 	// device only
-	public static string getJsonPath(string tr)
+	public static string getJsonPath(string name)
 	{
 		// The directory is created on demand so callers can write straight to the returned file.
 		string curPath = getDataPath() + "/json";
@@ -543,7 +543,7 @@ public class Global : MonoBehaviour
 			System.IO.Directory.CreateDirectory(curPath);
 		}
 		
-		return curPath + "/" + tr + ".json";
+		return curPath + "/" + name + ".json";
 	}
 	
 	public static string getJsonPath(Transform tr)

@@ -17,9 +17,9 @@ public class HarvesterRed : BaseHarvester
         return "HeadRed" + (level + 1);
     }
 
-    public override void setFrontHeadLevel(int level)
+    public override void setFrontHeadLevel(int id)
     {
-        base.setFrontHeadLevel(level);
+        base.setFrontHeadLevel(id);
 
         scCurKnife = trCurKnife.GetComponent<FrontKnifeRed>();
         scCurKnife.setHarvester(this);

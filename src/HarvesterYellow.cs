@@ -17,9 +17,9 @@ public class HarvesterYellow : BaseHarvester
         return "HeadYellow" + (level + 1);
     }
 
-    public override void setFrontHeadLevel(int level)
+    public override void setFrontHeadLevel(int id)
     {
-        base.setFrontHeadLevel(level);
+        base.setFrontHeadLevel(id);
 
         scCurKnife = trCurKnife.GetComponent<FrontKnifeYellow>();
         scCurKnife.setHarvester(this);

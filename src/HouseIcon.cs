@@ -11,8 +11,8 @@ public class HouseIcon : MonoBehaviour {
 	private Transform trNew;
 	private bool isShowNews;
 
-	private UISprite sprite;
-	private UISprite sprite2;
+	private UISprite spriteNews;
+	private UISprite spriteIcon;
 
 	private float alpha;
 	private float delta;
@@ -24,11 +24,11 @@ public class HouseIcon : MonoBehaviour {
 		this.icon = this.transform.FindChild ("newsIcon");
 		this.trLock = base.transform.Find ("SpriteLock");
 		this.trNew = base.transform.Find ("SpriteNew");
-		this.sprite = this.icon.GetComponent<UISprite> ();
-		this.sprite.alpha = 0;
+		this.spriteNews = this.icon.GetComponent<UISprite> ();
+		this.spriteNews.alpha = 0;
 
-		this.sprite2 = this.transform.GetComponent<UISprite> ();
-		this.sprite2.alpha = 1;
+		this.spriteIcon = this.transform.GetComponent<UISprite> ();
+		this.spriteIcon.alpha = 1;
 	}
 
 	public void setProduceHouse(BaseHouse house) {
@@ -58,9 +58,9 @@ public class HouseIcon : MonoBehaviour {
 
 	void stopNews() {
 		this.isShowNews = false;
-		// Stopping resets to the resting look: news icon hidden, main sprite fully opaque.
-		this.sprite.alpha = 0;
-		this.sprite2.alpha = 1;
+		// Stopping resets to the resting look: news icon hidden, main spriteNews fully opaque.
+		this.spriteNews.alpha = 0;
+		this.spriteIcon.alpha = 1;
 	}
 
 	public bool isShowNewsing() {
@@ -77,8 +77,8 @@ public class HouseIcon : MonoBehaviour {
 		}
 
 		if (this.isShowNews) {
-			this.sprite.alpha = this.alpha;
-			this.sprite2.alpha = this.alpha;
+			this.spriteNews.alpha = this.alpha;
+			this.spriteIcon.alpha = this.alpha;
 
 			this.alpha += this.delta;
 			// Alpha overshoots 1 or 0 by one step before turning, so it ping-pongs in steps of

@@ -9,7 +9,7 @@ public class Info
 	/// <summary>
 	/// Stays -1 until readProductNum runs.
 	/// </summary>
-	public static int tempItemTotalNum = -1;
+	public static int itemTotalNum = -1;
 	public static int tempWheatNum;
 
 	public static List<AnimalInfo> lsAnimalInfo;
@@ -72,7 +72,7 @@ public class Info
 	/// </summary>
 	private static void readProductNum()
 	{
-		tempItemTotalNum = 0;
+		itemTotalNum = 0;
 		for(var i = 0; i < lsItemBasicInfo.Count; i++)
 		{
 			string key = "Num" + lsItemBasicInfo[i].id;
@@ -88,7 +88,7 @@ public class Info
 			itemNumDic.Add(lsItemBasicInfo[i].id, num);
 					
 			// The running total is what every capacity check compares against.
-			tempItemTotalNum += num;
+			itemTotalNum += num;
 		}
 	}
 	
@@ -168,7 +168,7 @@ public class Info
 	
 	public static bool isCapacityAvailable(int num)
 	{
-		if(tempItemTotalNum + num > Global.GetWarehouseCapacity(Global.WareHouseLevel))
+		if(itemTotalNum + num > Global.GetWarehouseCapacity(Global.WareHouseLevel))
 		{
 			return false;
 		}
@@ -177,7 +177,7 @@ public class Info
 
 	public static int GetCapacityRemain()
 	{
-		return Global.GetWarehouseCapacity(Global.WareHouseLevel) - tempItemTotalNum;
+		return Global.GetWarehouseCapacity(Global.WareHouseLevel) - itemTotalNum;
 	}
 	
 	public static bool addNum(int id, int num)
@@ -188,7 +188,7 @@ public class Info
 	public static bool addNum(int id, int num, float acc)
 	{
 		// The whole add is rejected when it would exceed capacity. Nothing is partially added.
-		if(tempItemTotalNum + num > Global.GetWarehouseCapacity(Global.WareHouseLevel))
+		if(itemTotalNum + num > Global.GetWarehouseCapacity(Global.WareHouseLevel))
 		{
 			if(Global.curScene == Cons.SceneType.GAME)
 			{
@@ -218,7 +218,7 @@ public class Info
 			}
 		}
 		
-		tempItemTotalNum += num;
+		itemTotalNum += num;
 		writeProductNum(id);
 		
 		if(Global.curScene == Cons.SceneType.GAME)
@@ -254,12 +254,12 @@ public class Info
 		// The count clamps at 0, and the total drops only by what was actually held.
 		if(itemNumDic[id] < num)
 		{
-			tempItemTotalNum -= itemNumDic[id];
+			itemTotalNum -= itemNumDic[id];
 			itemNumDic[id] = 0;
 		}
 		else
 		{
-			tempItemTotalNum -= num;
+			itemTotalNum -= num;
 			itemNumDic[id] = itemNumDic[id] - num;
 		}
 		
@@ -350,10 +350,10 @@ public class Info
 	}
 	
 	// 合成
-	public static List<ItemNum> isCompoundValid(int targetId)
+	public static List<ItemNum> getMissingItems(int targetId)
 	{
 		ItemCompoundInfo info = getItemCompoundInfoById(targetId);
-		return info.isCompoundValid();
+		return info.getMissingItems();
 	}
 	
 	public static void compoundComsumeItems(int targetId)

@@ -13,7 +13,7 @@ public class ItemChange : MonoBehaviour
 	
 	private Queue<ItemNum> queItemChange;
 	public List<Transform> lsTrItem;
-	private Queue<ItemChangeItem> lsScriptItem;
+	private Queue<ItemChangeItem> queFreeItem;
 	
 	private float time;
 	
@@ -21,10 +21,10 @@ public class ItemChange : MonoBehaviour
 	{
 		instance = this;
 		queItemChange = new Queue<ItemNum>();
-		lsScriptItem = new Queue<ItemChangeItem>();
+		queFreeItem = new Queue<ItemChangeItem>();
 		for (int i = 0; i < lsTrItem.Count; i ++)
 		{
-			lsScriptItem.Enqueue(lsTrItem[i].GetComponent<ItemChangeItem>());
+			queFreeItem.Enqueue(lsTrItem[i].GetComponent<ItemChangeItem>());
 		}
 		
 		time = TIME_INTERVAL;
@@ -40,7 +40,7 @@ public class ItemChange : MonoBehaviour
 			time -= Time.deltaTime;
 		}
 		
-		if (time <= 0 && queItemChange.Count > 0 && lsScriptItem.Count > 0)
+		if (time <= 0 && queItemChange.Count > 0 && queFreeItem.Count > 0)
 		{
 			DequeChange();
 			time = TIME_INTERVAL;
@@ -53,7 +53,7 @@ public class ItemChange : MonoBehaviour
     public void DequeChange()
 	{
 		ItemNum item = queItemChange.Dequeue();
-		ItemChangeItem itemScript = lsScriptItem.Dequeue();
+		ItemChangeItem itemScript = queFreeItem.Dequeue();
 		
 		itemScript.SetItemNum(item);
 		itemScript.StartTween();
@@ -64,8 +64,8 @@ public class ItemChange : MonoBehaviour
 		queItemChange.Enqueue(itemNum);
 	}
 	
-	public void ReturnItemChange(ItemChangeItem tr)
+	public void ReturnItemChange(ItemChangeItem item)
 	{
-		lsScriptItem.Enqueue(tr);
+		queFreeItem.Enqueue(item);
 	}
 }

@@ -50,7 +50,7 @@ public class ItemCompoundInfo
 	/// <summary>
 	/// The ingredients short in storage, each with the count missing; empty when all are there.
 	/// </summary>
-	public List<ItemNum> isCompoundValid ()
+	public List<ItemNum> getMissingItems ()
 	{
 		List<ItemNum> list = new List<ItemNum> ();
 		for (int i = 0; i < lsItemBasic.Count; i++) {

@@ -145,21 +145,21 @@ public class Machines : MonoBehaviour {
         // The prefab name comes from dicIdMachineName, so every ID passed here needs an entry
         // there.
         Object res = Resources.Load("Cars/" + dicIdMachineName[id], typeof(GameObject));
-        GameObject bm = Instantiate(res) as GameObject;
-        bm.transform.parent = transform;
-        BaseMachine cs = bm.GetComponent<BaseMachine>();
-        AddMachine(cs);
+        GameObject goMachine = Instantiate(res) as GameObject;
+        goMachine.transform.parent = transform;
+        BaseMachine machine = goMachine.GetComponent<BaseMachine>();
+        AddMachine(machine);
 
         // A newly granted machine goes to a free parking spot, keeping its own height and adding
         // the spot's rotation to the prefab's, then saves at once so the next load finds it.
         if (initial)
         {
             Transform parking = VehicleParkingControl.instance.GetAvailParking();
-            bm.transform.localPosition = new Vector3(parking.localPosition.x, bm.transform.localPosition.y, parking.localPosition.z);
+            goMachine.transform.localPosition = new Vector3(parking.localPosition.x, goMachine.transform.localPosition.y, parking.localPosition.z);
 
-            bm.transform.localEulerAngles = parking.localEulerAngles + bm.transform.localEulerAngles;
+            goMachine.transform.localEulerAngles = parking.localEulerAngles + goMachine.transform.localEulerAngles;
 
-            cs.WriteJson();
+            machine.WriteJson();
         }
 
         res = null;

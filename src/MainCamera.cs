@@ -51,7 +51,7 @@ public class MainCamera : MonoBehaviour {
 	private float lastY = 0;
 	public Transform trCube = null;
 	public Transform trTarget = null;
-	private int lastCubeId = 0;
+	private int lastHouseId = 0;
 	private int lastMachineId = 0;
 	
 	void FixedUpdate(){
@@ -115,36 +115,36 @@ public class MainCamera : MonoBehaviour {
 	private void setPos(){
 		Cons.CameraMode camMode = Global.curCameraMode.Peek();
 		if(camMode == Cons.CameraMode.House){
-			int cubeId = Global.getCurHouse().houseId;
+			int houseId = Global.getCurHouse().houseId;
 			// The building sound plays only when the house changes, not on every physics step.
-			if(cubeId != lastCubeId){
-				if(cubeId == 102){
+			if(houseId != lastHouseId){
+				if(houseId == 102){
 					SoundManager.instance.PlaySound("Dairy_active", false);
-				}else if(cubeId == 103){
+				}else if(houseId == 103){
 					SoundManager.instance.PlaySound("Bakery_active", false);
-				}else if(cubeId == 104){
+				}else if(houseId == 104){
 					SoundManager.instance.PlaySound("Cattle_Ranch_active", false);
-				}else if(cubeId == 105){
+				}else if(houseId == 105){
 					SoundManager.instance.PlaySound("Chicken_Ranch_active", false);
-				}else if(cubeId == 106){
+				}else if(houseId == 106){
 					SoundManager.instance.PlaySound("Pig_Ranch_active", false);
-				}else if(cubeId == 107){
+				}else if(houseId == 107){
 					SoundManager.instance.PlaySound("Sheep_Ranch_active", false);
-				}else if(cubeId == 108){
+				}else if(houseId == 108){
 					SoundManager.instance.PlaySound("Feed_Mill_active", false);
-				}else if(cubeId == 109){
+				}else if(houseId == 109){
 					SoundManager.instance.PlaySound("Windmill_active", false);
-				}else if(cubeId == 110){
+				}else if(houseId == 110){
 					SoundManager.instance.PlaySound("Grill_Truck_active", false);
-				}else if(cubeId == 111){
+				}else if(houseId == 111){
 					SoundManager.instance.PlaySound("Fertilizer_Factory_active", false);
-				}else if(cubeId == 112){
+				}else if(houseId == 112){
 					SoundManager.instance.PlaySound("Textile_Factory_active", false);
-				}else if(cubeId == 113){
+				}else if(houseId == 113){
 					SoundManager.instance.PlaySound("Grocery_Store_active", false);
 				}
 			}
-			lastCubeId = cubeId;
+			lastHouseId = houseId;
 			trCube = Global.getCurHouse().getCubeCamera();
 			trTarget = Global.getCurHouse().getBody();
 		}else if(camMode == Cons.CameraMode.Machine){

@@ -21,11 +21,11 @@ public class MainCapacity : MonoBehaviour {
 	/// </summary>
 	public void Sync(){
 		int cap = Global.GetWarehouseCapacity(Global.WareHouseLevel);
-		if(Info.tempItemTotalNum >= cap){
-			labelNum.text = "[ff0000]"+Info.tempItemTotalNum +"[-][000000]/"+ cap + "[-]";
+		if(Info.itemTotalNum >= cap){
+			labelNum.text = "[ff0000]"+Info.itemTotalNum +"[-][000000]/"+ cap + "[-]";
 			ta.enabled = true;
 		}else{
-			labelNum.text = "[000000]"+Info.tempItemTotalNum +"/"+ cap + "[-]";
+			labelNum.text = "[000000]"+Info.itemTotalNum +"/"+ cap + "[-]";
 			ta.enabled = false;
 		}
 	}

@@ -105,18 +105,18 @@ public class MainScene : MonoBehaviour
 
 			long nowTime = TimeService.nowSec;
 			// Seconds left, e.g. start 1000, now 60000: 259200 - 59000 = 200200.
-			long totalTime = LIMIT_TIME - (nowTime - Global.StartGameTime);
+			long timeLeft = LIMIT_TIME - (nowTime - Global.StartGameTime);
 			
 			//有时间
-			if (totalTime > 0)
+			if (timeLeft > 0)
 			{
 				//与上次时间做对比
-				if (totalTime != lastTime)
+				if (timeLeft != lastTime)
 				{
 					//刷新
-					lastStrTime = Mh.formatTimeWithHour((int)totalTime);
+					lastStrTime = Mh.formatTimeWithHour((int)timeLeft);
                     labelLimitTime.text = lastStrTime;
-					lastTime = totalTime;
+					lastTime = timeLeft;
                     if (scriptLimitSell != null)
                     {
                         scriptLimitSell.setLimitTime(lastStrTime);
@@ -152,10 +152,10 @@ public class MainScene : MonoBehaviour
         }
         else if (MainContainer.instance.CountDialog() > 0)
         {
-            BaseDialog popDialog = MainContainer.instance.PeekDialog();
+            BaseDialog topDialog = MainContainer.instance.PeekDialog();
             // Closes only the top dialog; removing it from the stack is left to the dialog's close
             // path.
-            popDialog.closeScale();
+            topDialog.closeScale();
 
             if (UnityInterface.isFullScreenShowing())
             {
@@ -207,15 +207,15 @@ public class MainScene : MonoBehaviour
 	}
 	
 	void OnSignClick(GameObject go) {
-		Transform goSign = MainContainer.instance.OpenDialog(MainContainer.PANEL_NAME_SIGN);
-		DailyBonus scriptSign = goSign.GetComponent<DailyBonus>();
+		Transform trSign = MainContainer.instance.OpenDialog(MainContainer.PANEL_NAME_SIGN);
+		DailyBonus scriptSign = trSign.GetComponent<DailyBonus>();
         scriptSign.InitDialog(UnityInterface.IsNetWorkAvailable());
 	}
 	
 	void OnLimitSellClick(GameObject go) {
-		Transform goSign = MainContainer.instance.OpenDialog(MainContainer.PANEL_NAME_LIMIT);
-		LimitSellPanel scriptSign = goSign.GetComponent<LimitSellPanel>();
-		scriptSign.setLimitTime( lastStrTime );
+		Transform trLimitSell = MainContainer.instance.OpenDialog(MainContainer.PANEL_NAME_LIMIT);
+		LimitSellPanel limitSellPanel = trLimitSell.GetComponent<LimitSellPanel>();
+		limitSellPanel.setLimitTime( lastStrTime );
 	}
 	
 	void OnSettingClick(GameObject go) {

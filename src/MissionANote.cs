@@ -61,11 +61,11 @@ public class MissionANote : MonoBehaviour
 		{
 			if (missionA.isRefreshType())
 			{
-				int Lt = missionA.getRefreshLeftTime();
-				if (Lt != lastRefreshTime)
+				int leftTime = missionA.getRefreshLeftTime();
+				if (leftTime != lastRefreshTime)
 				{
-					clockLabel.text = Mh.formatTime(Lt);
-					lastRefreshTime = Lt;
+					clockLabel.text = Mh.formatTime(leftTime);
+					lastRefreshTime = leftTime;
 				}
 			}else
 			{
@@ -173,9 +173,9 @@ public class MissionANote : MonoBehaviour
 		}
 	}
 	
-	public void ChangeBg(bool c)
+	public void ChangeBg(bool isSelected)
 	{
-		if(c)
+		if(isSelected)
 		{
 			noteSprite.spriteName = "UI_mission_wood_duty1";
 		}else

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class MissionMaterial:MonoBehaviour
 {
-	UILabel label1;
-	UILabel label2;
+	UILabel labelHaveNum;
+	UILabel labelNeedNum;
 
 	UISprite sprite;
 
@@ -17,8 +17,8 @@ public class MissionMaterial:MonoBehaviour
 	}
 
 	void Awake(){
-		label1 = transform.Find ("LabelNum1").GetComponent<UILabel> ();
-		label2 = transform.Find ("LabelNum2").GetComponent<UILabel> ();
+		labelHaveNum = transform.Find ("LabelNum1").GetComponent<UILabel> ();
+		labelNeedNum = transform.Find ("LabelNum2").GetComponent<UILabel> ();
 
 		sprite = transform.GetComponent<UISprite> ();
 
@@ -40,13 +40,13 @@ public class MissionMaterial:MonoBehaviour
 		sprite.spriteName = Info.getItemSpriteName (itemNum.id);
 		sprite.MakePixelPerfect ();
 		int curHaveNum = Info.getItemNum (itemNum.id);
-		label1.text = string.Empty + curHaveNum;
-		label2.text = "/" + itemNum.num;
+		labelHaveNum.text = string.Empty + curHaveNum;
+		labelNeedNum.text = "/" + itemNum.num;
 
 		if (curHaveNum < itemNum.num) {
-			label1.color = Color.red;
+			labelHaveNum.color = Color.red;
 		}else{
-			label1.color = Color.green;
+			labelHaveNum.color = Color.green;
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class MissionRanch : MonoBehaviour {
 	private UILabel labelProductNum, labelFeedNum;//价格和饲料label
 
 	//README ranchItem List
-	private List<RanchItem> lsMissionItem;
+	private List<RanchItem> lsRanchItem;
 	public List<Transform> lsTrRanchItem;
 
 	private RanchItemRight itemRight;
@@ -53,10 +53,10 @@ public class MissionRanch : MonoBehaviour {
 		UIEventListener.Get(trFeed.gameObject).onPress = feedPress;
 		UIEventListener.Get(trFeed.gameObject).onDrag = feedDrag;
 
-		lsMissionItem = new List<RanchItem>();
+		lsRanchItem = new List<RanchItem>();
 		for(int i = 0; i < lsTrRanchItem.Count; i ++){
 			RanchItem item = lsTrRanchItem[i].GetComponent<RanchItem>();
-			lsMissionItem.Add(item);
+			lsRanchItem.Add(item);
 		}
 
 		isShowing = false;
@@ -87,15 +87,15 @@ public class MissionRanch : MonoBehaviour {
 		// controllers as there are RanchItem slots.
 		List<RanchController> lsController = curHouse.getListController();
 
-		for(int i = 0; i < lsMissionItem.Count; i ++){
-			UIEventListener.Get(lsMissionItem[i].gameObject).onClick = itemClick;
-			lsMissionItem[i].Init(this, lsController[i]);
+		for(int i = 0; i < lsRanchItem.Count; i ++){
+			UIEventListener.Get(lsRanchItem[i].gameObject).onClick = itemClick;
+			lsRanchItem[i].Init(this, lsController[i]);
 			lsController[i].SetModel(curRanchModel);
 		}
 
 		//如果第一个位置已有动物，则默认选中它
-		if(lsMissionItem[0].GetStatus() != RanchController.RanchStatus.Empty){
-			selectItem(lsMissionItem[0]);
+		if(lsRanchItem[0].GetStatus() != RanchController.RanchStatus.Empty){
+			selectItem(lsRanchItem[0]);
 		}
 
 		setProductNum();
@@ -176,12 +176,12 @@ public class MissionRanch : MonoBehaviour {
 			Global.NotEnoughMoney(Cons.PayType.MONEY1);
 			return;
 		}
-		// Loops over BaseRanchHouse.MAX_COUNT rather than lsMissionItem.Count, so the list must
+		// Loops over BaseRanchHouse.MAX_COUNT rather than lsRanchItem.Count, so the list must
 		// hold at least MAX_COUNT slots.
 		for(int i = 0; i < BaseRanchHouse.MAX_COUNT; i ++){
-			if(lsMissionItem[i].getController() != null && lsMissionItem[i].GetStatus() == RanchController.RanchStatus.Empty){
-				lsMissionItem[i].getController().SetHungry();
-				itemClick(lsMissionItem[i].gameObject);
+			if(lsRanchItem[i].getController() != null && lsRanchItem[i].GetStatus() == RanchController.RanchStatus.Empty){
+				lsRanchItem[i].getController().SetHungry();
+				itemClick(lsRanchItem[i].gameObject);
 				curRanchModel.show();
 				// The house state is saved before cash is deducted.
 				curHouse.WriteJson();
@@ -205,10 +205,10 @@ public class MissionRanch : MonoBehaviour {
 	/// background.
 	/// </summary>
 	private void itemClick(GameObject go){
-		for(int i = 0; i < lsMissionItem.Count; i ++){
-			RanchItem item = lsMissionItem[i];
+		for(int i = 0; i < lsRanchItem.Count; i ++){
+			RanchItem item = lsRanchItem[i];
 			if(item.gameObject == go){
-				selectItem(lsMissionItem[i]);
+				selectItem(lsRanchItem[i]);
 			}else{
 				item.setNormal();
 			}
@@ -244,8 +244,8 @@ public class MissionRanch : MonoBehaviour {
 	/// delta.
 	/// </summary>
 	private void feedDrag(GameObject go, Vector2 delta){
-		Vector3 subV3 = Global.getTouchPos() - startMousePos;
-		trFeedMove.localPosition = startItemPos + subV3;
+		Vector3 dragOffset = Global.getTouchPos() - startMousePos;
+		trFeedMove.localPosition = startItemPos + dragOffset;
 
 		checkCollision();
 	}
@@ -257,14 +257,14 @@ public class MissionRanch : MonoBehaviour {
 			return;
 		}
 
-		for(int i = 0; i < lsMissionItem.Count; i ++){
+		for(int i = 0; i < lsRanchItem.Count; i ++){
 
 			// Checked again inside the loop because one drag pass can feed several animals.
 			if(Info.getItemNum(curFeedID) <= 0){
 				break;
 			}
 
-			RanchItem item = lsMissionItem[i];
+			RanchItem item = lsRanchItem[i];
 			float subX = item.transform.localPosition.x - trFeedMove.localPosition.x;
 			float subY = item.transform.localPosition.y - trFeedMove.localPosition.y;
 

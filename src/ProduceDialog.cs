@@ -367,7 +367,7 @@ public class ProduceDialog : BaseDialog
 			// only the first slot hit is used, because of the break.
 			if (Mathf.Abs(offsetX) < 30 && Mathf.Abs(offsetY) < 30)
 			{
-				List<ItemNum> errorItems = isCompoundValid();
+				List<ItemNum> errorItems = getMissingItems();
 				// During guide step 206 production starts even when materials are missing, so the
 				// tutorial cannot stall.
 				if (Global.curGuideStep == Guide.GUIDE_STEP_206_MILK_MILL_DRAG||errorItems.Count==0)
@@ -423,10 +423,10 @@ public class ProduceDialog : BaseDialog
 		SoundManager.instance.PlaySound("UI_product_add", false);
 	}
 
-	private List<ItemNum> isCompoundValid()
+	private List<ItemNum> getMissingItems()
 	{
 		int id = curItem.getId();
-		return Info.isCompoundValid(id);
+		return Info.getMissingItems(id);
 	}
 
 	private void hideItemTemp()
@@ -552,9 +552,9 @@ public class ProduceDialog : BaseDialog
 			int add = lsOutput.Count - lsTrItemFinished.Count;
 			for (int i = 0; i < add; i++)
 			{
-				GameObject temp = NGUITools.AddChild(trItemFinished.gameObject, preProduceFinishedItem);
-				lsTrItemFinished.Add(temp.transform);
-				UIEventListener.Get(temp, Guide.GUIDE_STEP_209_MILK_MILL_GAIN).onClick = onFinishedPress;
+				GameObject itemObj = NGUITools.AddChild(trItemFinished.gameObject, preProduceFinishedItem);
+				lsTrItemFinished.Add(itemObj.transform);
+				UIEventListener.Get(itemObj, Guide.GUIDE_STEP_209_MILK_MILL_GAIN).onClick = onFinishedPress;
 			}
 		}
 
@@ -575,7 +575,7 @@ public class ProduceDialog : BaseDialog
 		}
 	}
 
-	private void returnToPool(Transform item)
+	private void destroyItem(Transform item)
 	{
 		Destroy(item.gameObject);
 	}
@@ -602,7 +602,7 @@ public class ProduceDialog : BaseDialog
 		lsTrItemFinished.RemoveAt(index);
 		produceHouse.WriteJson();
 		
-		returnToPool(go.transform);
+		destroyItem(go.transform);
 
 		SoundManager.instance.PlaySound("UI_product_done", false);
 		

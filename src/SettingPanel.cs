@@ -29,8 +29,8 @@ public class SettingPanel : BaseDialog {
 	/// The switch knob sits at +28 when on and at -28 when off; the label mirrors it at -14 and
 	/// +14, so both move to the opposite side together.
 	/// </summary>
-	float soundBtnOnX = 28;
-	float soundLabelOnX = -14;
+	float switchBtnOnX = 28;
+	float switchLabelOnX = -14;
 	#endregion
 	
 	#region implement
@@ -86,16 +86,16 @@ public class SettingPanel : BaseDialog {
 			labelMusic.text = "ON";
 			spriteMusic.spriteName = "UI_mostly1_green";
 
-			trBtnMusicButton.localPosition = new Vector3(soundBtnOnX, 0, 0);
-			trBtnMusicLabel.localPosition = new Vector3(soundLabelOnX, 0, 0);
+			trBtnMusicButton.localPosition = new Vector3(switchBtnOnX, 0, 0);
+			trBtnMusicLabel.localPosition = new Vector3(switchLabelOnX, 0, 0);
 		}
 		else
         {
 			labelMusic.text = "OFF";
 			spriteMusic.spriteName = "UI_mostly1";
 
-			trBtnMusicButton.localPosition = new Vector3(-soundBtnOnX, 0, 0);
-			trBtnMusicLabel.localPosition = new Vector3(-soundLabelOnX, 0, 0);
+			trBtnMusicButton.localPosition = new Vector3(-switchBtnOnX, 0, 0);
+			trBtnMusicLabel.localPosition = new Vector3(-switchLabelOnX, 0, 0);
 		}
 	}
 
@@ -105,16 +105,16 @@ public class SettingPanel : BaseDialog {
 			labelSound.text = "ON";
 			spriteSound.spriteName = "UI_mostly1_green";
 
-			trBtnSoundButton.localPosition = new Vector3(soundBtnOnX, 0, 0);
-			trBtnSoundLabel.localPosition = new Vector3(soundLabelOnX, 0, 0);
+			trBtnSoundButton.localPosition = new Vector3(switchBtnOnX, 0, 0);
+			trBtnSoundLabel.localPosition = new Vector3(switchLabelOnX, 0, 0);
 		}
 		else
         {
 			labelSound.text = "OFF";
 			spriteSound.spriteName = "UI_mostly1";
 
-			trBtnSoundButton.localPosition = new Vector3(-soundBtnOnX, 0, 0);
-			trBtnSoundLabel.localPosition = new Vector3(-soundLabelOnX, 0, 0);
+			trBtnSoundButton.localPosition = new Vector3(-switchBtnOnX, 0, 0);
+			trBtnSoundLabel.localPosition = new Vector3(-switchLabelOnX, 0, 0);
 		}
 	}
 
@@ -124,16 +124,16 @@ public class SettingPanel : BaseDialog {
 			labelNtf.text = "ON";
 			spriteNtf.spriteName = "UI_mostly1_green";
 
-			trBtnNtfButton.localPosition = new Vector3(soundBtnOnX, 0, 0);
-			trBtnNtfLabel.localPosition = new Vector3(soundLabelOnX, 0, 0);
+			trBtnNtfButton.localPosition = new Vector3(switchBtnOnX, 0, 0);
+			trBtnNtfLabel.localPosition = new Vector3(switchLabelOnX, 0, 0);
 		}
 		else
         {
 			labelNtf.text = "OFF";
 			spriteNtf.spriteName = "UI_mostly1";
 
-			trBtnNtfButton.localPosition = new Vector3(-soundBtnOnX, 0, 0);
-			trBtnNtfLabel.localPosition = new Vector3(-soundLabelOnX, 0, 0);
+			trBtnNtfButton.localPosition = new Vector3(-switchBtnOnX, 0, 0);
+			trBtnNtfLabel.localPosition = new Vector3(-switchLabelOnX, 0, 0);
 		}
 	}
 	#endregion

@@ -53,23 +53,23 @@ public class StorageGrid : MonoBehaviour {
 		int totalNum = 0;
 
 		//README 将物品的id给记录，然后进行排序
-		List<int> demandItemList = new List<int>();
+		List<int> stockedIds = new List<int>();
 		List<int> lsItemKey = new List<int>(Info.itemNumDic.Keys);
 		for (int i = 0; i < lsItemKey.Count; i++) {
 			int num = Info.getItemNum(lsItemKey[i]);
 			if(num > 0) {
-				demandItemList.Add(lsItemKey[i]);
+				stockedIds.Add(lsItemKey[i]);
 				totalNum += num;
 			}
 		}
 		// Sorting by ID keeps the grid order stable between refreshes.
-		demandItemList.Sort();
+		stockedIds.Sort();
 		//END
 
-		InitScrollView(demandItemList.Count);
+		InitScrollView(stockedIds.Count);
 
-		for(int i = 0; i < demandItemList.Count; i ++){
-			int id = demandItemList[i];
+		for(int i = 0; i < stockedIds.Count; i ++){
+			int id = stockedIds[i];
 			StorageItem item = null;
 			if(i >= lsItem.Count){
 				item = addItem(i + 1);
@@ -83,11 +83,11 @@ public class StorageGrid : MonoBehaviour {
 		}
 
 		//将多余的item销毁
-		if(lsItem.Count > demandItemList.Count){
+		if(lsItem.Count > stockedIds.Count){
 			// Items beyond the current count are cut out of the list before being destroyed, so
 			// the list never holds destroyed objects.
-			List<StorageItem> lsOverflow = lsItem.GetRange(demandItemList.Count, lsItem.Count - demandItemList.Count);
-			lsItem.RemoveRange(demandItemList.Count, lsItem.Count - demandItemList.Count);
+			List<StorageItem> lsOverflow = lsItem.GetRange(stockedIds.Count, lsItem.Count - stockedIds.Count);
+			lsItem.RemoveRange(stockedIds.Count, lsItem.Count - stockedIds.Count);
 			for(int i = 0; i < lsOverflow.Count; i ++){
 				GameObject.DestroyImmediate(lsOverflow[i].gameObject);
 			}

@@ -66,8 +66,8 @@ public class StorePanel:MonoBehaviour
 
 		trLeftButton = transform.Find("SpriteLeftButton");
 		trRightButton = transform.Find("SpriteRightButton");
-		UIEventListener.Get(trLeftButton.gameObject).onClick = OnButtonClick1;
-		UIEventListener.Get(trRightButton.gameObject).onClick = OnButtonClick1;
+		UIEventListener.Get(trLeftButton.gameObject).onClick = OnMachineArrowClick;
+		UIEventListener.Get(trRightButton.gameObject).onClick = OnMachineArrowClick;
 
 		uiLabelMachineName = transform.Find("SpriteDescBg/LabelMachineName").GetComponent<UILabel>();
 		labelMachineDesc = transform.Find("SpriteDescBg/LabelDesc").GetComponent<UILabel>();
@@ -76,8 +76,8 @@ public class StorePanel:MonoBehaviour
 		uiLabelPartName = trPartNameBg.GetComponent<UILabel>();
 		trPartLeft = trPartNameBg.Find("SpritePartLeftButton");
 		trPartRight = trPartNameBg.Find("SpritePartRightButton");
-		UIEventListener.Get(trPartLeft.gameObject).onClick = OnButtonClick2;
-		UIEventListener.Get(trPartRight.gameObject).onClick = OnButtonClick2;
+		UIEventListener.Get(trPartLeft.gameObject).onClick = OnPartArrowClick;
+		UIEventListener.Get(trPartRight.gameObject).onClick = OnPartArrowClick;
 
 		trButtonLabel = transform.Find("SpriteDescBg/SpriteButton/Label");
 		trButtonMachine = transform.Find("SpriteDescBg/SpriteButton/MachineButton");
@@ -205,7 +205,7 @@ public class StorePanel:MonoBehaviour
 		initTypeSelection(go.transform);
 	}
 
-	void OnButtonClick1(GameObject go){
+	void OnMachineArrowClick(GameObject go){
 		
 		List<VehicleInfo> lsVehicleInfo = dicTypeVehicle[lsDicKeys[typeIndex]];
 
@@ -228,7 +228,7 @@ public class StorePanel:MonoBehaviour
 
 
 
-	void OnButtonClick2(GameObject go){
+	void OnPartArrowClick(GameObject go){
 
 		List<VehicleInfo> lsVehicleInfo = dicTypeVehicle[lsDicKeys[typeIndex]];
 

@@ -94,10 +94,10 @@ public class Tools : MonoBehaviour {
 		Object o = Resources.Load(str, typeof(GameObject));
 		GameObject go = Instantiate(o) as GameObject;
 		go.transform.parent = transform;
-		BaseTool bb = go.transform.GetComponent<BaseTool>();
-        lsTool.Add(bb);
+		BaseTool tool = go.transform.GetComponent<BaseTool>();
+        lsTool.Add(tool);
 		o = null;
-		return bb;
+		return tool;
 	}
 
 	public bool isToolActive(int id) {

@@ -176,7 +176,7 @@ public class HudTests : GameTest
 		Assert.Equal ("[ff0000]200[-][000000]/200[-]", Label ("MainCapacity/LabelNum"));
 		Info.subNum (222, 50);
 		Assert.Equal (0, Info.getItemNum (222));
-		Assert.Equal (180, Info.tempItemTotalNum);
+		Assert.Equal (180, Info.itemTotalNum);
 		Player.Tap ("HouseFunc/Storage");
 		Assert.Equal ("The Building is locked, unlock at level 2", Label ("DialogInfo/LabelInfo"));
 	}
