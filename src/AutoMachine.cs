@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 public class AutoMachine : BaseMachine
 {
-	/// <summary>
-	/// angleType encodes the start corner and heading. 1 to 4 run along z (1, 2 face 0 degrees; 3,
-	/// 4 face 180). 5 to 8 run along x (5, 8 face 90; 6, 7 face 270).
-	/// </summary>
 	public enum MoveState
 	{
 		START = 0,
@@ -24,6 +20,10 @@ public class AutoMachine : BaseMachine
 	public float magnitude;
 	public AutoMachine.MoveState state;
 
+	/// <summary>
+	/// angleType encodes the start corner and heading. 1 to 4 run along z (1, 2 face 0 degrees; 3,
+	/// 4 face 180). 5 to 8 run along x (5, 8 face 90; 6, 7 face 270).
+	/// </summary>
 	private int angleType;
 	private float totalForMoveLength;
 	private Vector3 originPosition;

@@ -169,8 +169,8 @@ public class BaseMachine : BaseType {
 
 
     /// <summary>
-    /// rateY and rateZ hold the direction of the local y-z offset: y 3, z 4 give length 5 (if
-    /// getLength is the hypotenuse) and rates 0.6 and 0.8.
+    /// rateY and rateZ hold the direction of the local y-z offset: y 3, z 4 give length 5 and
+    /// rates 0.6 and 0.8.
     /// </summary>
     protected void setCubeCamera() {
         trCubeCamera.gameObject.active = false;

@@ -29,7 +29,8 @@ public class BoardInfoTo : BaseBoardInfoTo {
 	}
 	void Update() {
 		if(itemTo != null) {
-			// The countdown labels are refreshed only when the remaining seconds change.
+			// leftTime is never set, so the countdown labels are rewritten every frame while time
+			// is left.
 			if(leftTime != itemTo.getLeftTime()) {
 				setTime(itemTo.getLeftTime());
 			}

@@ -69,7 +69,7 @@ public class BtnChooseFert : MonoBehaviour
 
     void clickHandle(GameObject go)
     {
-        // Steps 1→2→3→1; a value outside that range, such as 0, goes to 1.
+        // Steps 1→2→3→1, and 0 goes to 1.
         Global.curChooseFert = (Global.curChooseFert % 3) + 1;
 
         setSprite();

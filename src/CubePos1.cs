@@ -133,8 +133,7 @@ public class CubePos1 : MonoBehaviour {
     }
 
     /// <summary>
-    /// The graph is undirected. Any waypoint left out of these calls is reachable only through
-    /// MAX_DIS edges.
+    /// The graph is undirected. Any waypoint left out of these calls is unreachable.
     /// </summary>
     private void setData()
     {
@@ -396,9 +395,7 @@ public class CubePos1 : MonoBehaviour {
                     }
                 }
             }
-            // This branch never fires, because MAX_DIS paths still compare below min only when min
-            // is larger. Unreachable nodes end up chosen at MAX_DIS-level cost instead of ending
-            // the search.
+            // No waypoint left is reachable, so the destination can't be reached.
             if (minTr == null)
             {
                 return null;

@@ -16,7 +16,7 @@ public class TweenRotation : UITweener
 		transform.localEulerAngles = from + (to - from) * factor;
 	}
 
-	// Turns from the current angles to `euler` the short way, across zero where that is shorter (350 -> -5 goes via 0).
+	// Turns from the current angles to `euler` the short way, across zero where that is shorter (350 -> 5 goes via 0).
 	public static TweenRotation RotateCrossZero(GameObject go, float duration, Vector3 euler)
 	{
 		TweenRotation comp = Begin<TweenRotation>(go, duration);
