@@ -76,12 +76,12 @@ public static class Player
 		case "drag":
 		case "hold":
 			// PATH [DX DY]: the path may hold spaces, the two numbers end it.
-			string[] h = arg.Split (' ');
+			string[] words = arg.Split (' ');
 			float dx = 0, dy = 0;
 			System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
-			if (h.Length > 2 && float.TryParse (h [h.Length - 2], System.Globalization.NumberStyles.Float, inv, out dx)
-				&& float.TryParse (h [h.Length - 1], System.Globalization.NumberStyles.Float, inv, out dy)) {
-				arg = string.Join (" ", h, 0, h.Length - 2);
+			if (words.Length > 2 && float.TryParse (words [words.Length - 2], System.Globalization.NumberStyles.Float, inv, out dx)
+				&& float.TryParse (words [words.Length - 1], System.Globalization.NumberStyles.Float, inv, out dy)) {
+				arg = string.Join (" ", words, 0, words.Length - 2);
 			}
 			Hold (arg, dx, dy);
 			if (parts [0] == "drag") {

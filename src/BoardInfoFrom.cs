@@ -93,12 +93,12 @@ public class BoardInfoFrom : MonoBehaviour
         labelWarehouseNum.text = Info.getItemNum(targetId) + " in";
         compoundInfo = Info.getItemCompoundInfoById(targetId);
         BuildingInfo houseInfo = Info.getBuildingInfoById(houseId);
-        int decTime = 0;
+        int speedPercent = 0;
         // Level 2 or above applies lv2Speed as a percentage cut. For example, 120 s with 25 gives
         // 120*75/100 = 90 s, using integer division.
         if (Global.dicBuildingLevel[houseId] >= 2)
         {
-            decTime = houseInfo.lv2Speed;
+            speedPercent = houseInfo.lv2Speed;
         }
         if (compoundInfo.compoundNum > 1)
         {
@@ -109,7 +109,7 @@ public class BoardInfoFrom : MonoBehaviour
             setTitlle(compoundInfo.name);
         }
         
-        setTime(compoundInfo.requireTime * (100 - decTime) / 100);
+        setTime(compoundInfo.requireTime * (100 - speedPercent) / 100);
 
         List<ItemNum> list = compoundInfo.lsItemBasic;
         for (int i = 0; i < list.Count; i++)

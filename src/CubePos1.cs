@@ -293,8 +293,8 @@ public class CubePos1 : MonoBehaviour {
           
 
             //判断与前方的夹角
-            float delPf = Mh.getAngleOfTwoVector(delPos, trMachine.transform.forward);
-            if (delPf > 90)
+            float forwardAngle = Mh.getAngleOfTwoVector(delPos, trMachine.transform.forward);
+            if (forwardAngle > 90)
             {
                 continue;
             }

@@ -376,25 +376,25 @@ public class Guide : MonoBehaviour
     private void CreateFarmArrow1()
     {
         Object prefab = Resources.Load("Guide/FarmArrow");
-        GameObject line = Instantiate(prefab) as GameObject;
-        line.transform.parent = trFarmArrowCube1;
-        trFarmArrow1 = line.transform;
+        GameObject arrow = Instantiate(prefab) as GameObject;
+        arrow.transform.parent = trFarmArrowCube1;
+        trFarmArrow1 = arrow.transform;
     }
 
     private void CreateFarmArrow2()
     {
         Object prefab = Resources.Load("Guide/FarmArrow");
-        GameObject line = Instantiate(prefab) as GameObject;
-        line.transform.parent = trFarmArrowCube2;
-        trFarmArrow2 = line.transform;
+        GameObject arrow = Instantiate(prefab) as GameObject;
+        arrow.transform.parent = trFarmArrowCube2;
+        trFarmArrow2 = arrow.transform;
     }
 
     private void CreateFarmCollider1()
     {
         Object prefab = Resources.Load("Guide/FarmCollider1");
-        GameObject line = Instantiate(prefab) as GameObject;
-        line.transform.parent = this.transform;
-        trFarmCollider1 = line.transform;
+        GameObject go = Instantiate(prefab) as GameObject;
+        go.transform.parent = this.transform;
+        trFarmCollider1 = go.transform;
     }
 
     /// <summary>
@@ -406,9 +406,9 @@ public class Guide : MonoBehaviour
         if (trFarmCollider2 == null)
         {
             Object prefab = Resources.Load("Guide/FarmCollider2");
-            GameObject line = Instantiate(prefab) as GameObject;
-            line.transform.parent = this.transform;
-            trFarmCollider2 = line.transform;
+            GameObject go = Instantiate(prefab) as GameObject;
+            go.transform.parent = this.transform;
+            trFarmCollider2 = go.transform;
         }
     }
 }

@@ -69,8 +69,8 @@ public class MainCamera : MonoBehaviour {
 		// Escape closes the top dialog first; only with no dialog open does it act on the camera
 		// mode.
 		if(MainContainer.instance.CountDialog() > 0){
-			BaseDialog pBaseDialog = MainContainer.instance.PeekDialog();
-			pBaseDialog.closeScale();
+			BaseDialog topDialog = MainContainer.instance.PeekDialog();
+			topDialog.closeScale();
 		}else{
 			Cons.CameraMode cameraMode = Global.curCameraMode.Peek();
 			//如果现在是在农机模式，返回退出对话框

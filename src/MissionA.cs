@@ -84,9 +84,9 @@ public class MissionA
 		setWaiting(STATE_DELIVER, DELIVER_TIME);
 	}
 	
-	private void setWaiting(int s, int seconds)
+	private void setWaiting(int newState, int seconds)
 	{
-		state = s;
+		state = newState;
 		endTime = TimeService.nowSec + seconds;
 		BoardA.instance.CheckMissionComplete();
 	}

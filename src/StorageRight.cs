@@ -21,7 +21,7 @@ public class StorageRight : MonoBehaviour
 	
 	private StorageItem curItem;
 	
-	private bool isPressAS;
+	private bool isAddSubPressed;
 	
 	private void Awake()
 	{
@@ -76,12 +76,12 @@ public class StorageRight : MonoBehaviour
 	{
 		if(isPress)
 		{
-			isPressAS = true;
+			isAddSubPressed = true;
 			StartCoroutine(Add(true));
 		}
 		else
 		{
-			isPressAS = false;
+			isAddSubPressed = false;
 			ClickAdd(true);
 		}
 	}
@@ -90,25 +90,25 @@ public class StorageRight : MonoBehaviour
 	{
 		if(isPress)
 		{
-			isPressAS = true;
+			isAddSubPressed = true;
 			StartCoroutine(Add(false));
 		}
 		else
 		{
-			isPressAS = false;
+			isAddSubPressed = false;
 			ClickAdd(false);
 		}
 	}
     
 	/// <summary>
 	/// Auto-repeat for the add and sub buttons: waits 1 second after the press, then steps every
-	/// 0.1 seconds until isPressAS is cleared on release.
+	/// 0.1 seconds until isAddSubPressed is cleared on release.
 	/// </summary>
 	private IEnumerator Add(bool isAdd)
 	{
 		float time = 1.0f;
 		
-		while(isPressAS)
+		while(isAddSubPressed)
 		{
 			time -= Time.deltaTime;
 			
